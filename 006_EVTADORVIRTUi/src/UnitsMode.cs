@@ -1,0 +1,13 @@
+using EVTADOR.Enumerations;
+
+namespace EVTADOR.VIRTUi
+{
+    /// <summary>
+    /// Selects which of a scale's two configured unit sets is active.
+    /// </summary>
+    public enum UnitsMode
+    {
+        Primary,
+        Secondary
+    }
+}
