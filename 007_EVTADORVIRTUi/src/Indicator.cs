@@ -389,7 +389,7 @@ namespace EVTADOR.VIRTUi
 
                 // Any type other than Serial falls through to the TCP component. Both are resolved
                 // by their registered component names.
-                if (m_communicationsSettings.ScaleCommunicationType == Ports.Serial)
+                if (m_communicationsSettings.ScaleCommunicationType == ScaleCommunicationTypes.RS232)
                     m_communications =
                         m_kernel.Resolve("SerialScaleCommunications", typeof(IScaleCommunications)) as
                             IScaleCommunications;
