@@ -258,6 +258,7 @@ namespace EVTADOR.VIRTUi
             m_container.AddComponentWithLifestyle<XMLLogonUserManager, XMLLogonUserManager>(LifestyleType.Singleton);
             m_container.AddComponentWithLifestyle<IEditPermissionForm, EditPermissionForm>(LifestyleType.Transient);
             m_container.AddComponentWithLifestyle<IPermissionsManagerForm, PermissionsManagerForm>(LifestyleType.Transient);
+            m_container.AddComponentWithLifestyle<MainForm, MainForm>(LifestyleType.Singleton);
         }
 
         private void InitializeNextCalibrationMonitor()
@@ -637,6 +638,7 @@ namespace EVTADOR.VIRTUi
         [STAThread]
         public static void Main()
         {
+            log4net.Config.XmlConfigurator.Configure();
 
             try
             {
