@@ -465,6 +465,10 @@ namespace EVTADOR.VIRTUi.Communications
 				{
 					return false;
 				}
+				else if (!m_socket.Connected)
+				{
+					return false;
+				}
 				else
 				{
 					// A zero-length send in non-blocking mode tests the connection without putting

@@ -13,6 +13,8 @@ namespace EVTADOR.VIRTUi.Communications
 
         Failure,
 
-        TimeoutElapsed
+        TimeoutElapsed,
+
+        Incomplete
     }
 }
