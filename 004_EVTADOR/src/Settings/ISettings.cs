@@ -1,0 +1,11 @@
+namespace EVTADOR.Settings
+{
+	/// <summary>
+	/// A group of settings that loads from and saves to an IPersistSettings.
+	/// </summary>
+	public interface ISettings
+	{
+		bool Load();
+		bool Save();
+	}
+}
