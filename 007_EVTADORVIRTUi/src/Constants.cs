@@ -21,6 +21,11 @@ namespace EVTADOR.VIRTUi
 		public const int MAX_IQUBE_BOARDS = 4;
 
 		/// <summary>
+		/// Start of text: opens every stream frame.
+		/// </summary>
+		public const byte STX = 0x02;
+
+		/// <summary>
         /// Default constructor
 		/// </summary>
 		public Constants()

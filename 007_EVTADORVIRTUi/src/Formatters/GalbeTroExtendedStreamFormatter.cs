@@ -76,7 +76,7 @@ namespace EVTADOR.VIRTUi.Formatters
                 // whatever the source case.
                 sb.Append(string.Format("{0,-2}", scale.Snapshot.ExtendedStreamableUnitsString).ToLower(CultureInfo.InvariantCulture));
 
-                if (scale.Snapshot.WeighMode == WeightSnapshot.WeighModes.Gross)
+                if (scale.Snapshot.WeighMode == WeighMode.Gross)
                 {
                     sb.Append("G");
                 }

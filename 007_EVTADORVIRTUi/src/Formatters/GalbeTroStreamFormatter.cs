@@ -77,7 +77,7 @@ namespace EVTADOR.VIRTUi.Formatters
                 // units string.
                 sb.Append(s.StreamableUnitsString);
 
-                if (s.WeighMode == Scale.WeightSnapshot.WeighModes.Gross)
+                if (s.WeighMode == WeighMode.Gross)
                 {
                     sb.Append("G");
                 }

@@ -89,7 +89,7 @@ namespace EVTADOR.VIRTUi.Formatters
                 sb.Append(s.iQubeDiagnosticStreamableUnitsString);
 
                 // A lower-case mode letter marks an emulated reading.
-                if (s.WeighMode == Scale.WeightSnapshot.WeighModes.Gross)
+                if (s.WeighMode == WeighMode.Gross)
                 {
                     sb.Append(s.IsEmulated ? "g" : "G");
                 }

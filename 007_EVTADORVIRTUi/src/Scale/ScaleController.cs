@@ -652,7 +652,7 @@ namespace EVTADOR.VIRTUi.Scale
                     // saved only when a new peak is set, not on every frame.
                     if (!snapshot.IsInvalid && !snapshot.IsOverload)
                     {
-                        float peakWeightTmp = PeakWeight.GetPeakWeight(this.m_scaleNumber);
+                        decimal peakWeightTmp = PeakWeight.GetPeakWeight(this.m_scaleNumber);
                         if (peakWeightTmp < snapshot.GrossWeight)
                         {
                             PeakWeight.SetNewPeak(m_scaleNumber, snapshot.GrossWeight);

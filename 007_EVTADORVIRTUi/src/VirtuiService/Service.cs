@@ -17,7 +17,7 @@ namespace EVTADOR.VIRTUi.VirtuiService
         private readonly static log4net.ILog m_logger = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 		// member variables
 		// objects
-		private EVTADOR.VIRTUi.VirtuiService.App m_app = null;
+		private EVTADOR.VIRTUi.App m_app = null;
 		private Container components = null;
 		// constructors
 		public Service()
@@ -150,7 +150,7 @@ namespace EVTADOR.VIRTUi.VirtuiService
                     GC.Collect();
                 }
 
-                m_app = new EVTADOR.VIRTUi.VirtuiService.App();
+                m_app = new EVTADOR.VIRTUi.App();
             }
 			catch (Exception e)
             {
