@@ -62,6 +62,10 @@ namespace AuditTrailServer
 				{
 					if (m_requestInQueueEvent.WaitOne())
 					{
+						//Reset before draining, so a request queued meanwhile sets it again.
+						Console.WriteLine(">>> Reset <<<");
+						m_requestInQueueEvent.Reset();
+
 						while (m_requestQueue.Count > 0)
 						{
 							object myObject;
@@ -79,9 +83,6 @@ namespace AuditTrailServer
 								AuditTrailReaderWriter.WriteAuditLine(AuditTrailEntryFormatter.Format(myObject as AddValueChangedEntryRequest));
 							}
 						}
-
-						Console.WriteLine(">>> Reset <<<");
-						m_requestInQueueEvent.Reset();
 					}
 				}
 			}

@@ -15,6 +15,9 @@ namespace AuditTrailServer
 	{
 		private static readonly ILog m_logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
+		//Writes (queue thread) and reads/validations (remoting threads) must not overlap on the files.
+		private static readonly object m_fileLock = new object();
+
 		/// <summary>
 		/// Empty Constructor.
 		/// </summary>
@@ -118,6 +121,7 @@ namespace AuditTrailServer
 				m_logger.Info("Entering ClearAuditTrail");
 			}
 
+			lock (m_fileLock)
 			try 
 			{
 				using(IsolatedStorageFile isolatedStorageFile = IsolatedStorageFile.GetUserStoreForAssembly())
@@ -126,7 +130,7 @@ namespace AuditTrailServer
 					isolatedStorageFile.DeleteFile(Constants.DIGEST_FILE);
 				}
 
-				WriteAuditLine(AuditTrailEntryFormatter.GetStartOfAuditTrailHeader());
+				WriteAuditLine(null);
 			}
 			finally
 			{
@@ -148,6 +152,7 @@ namespace AuditTrailServer
 				m_logger.Info("Entering ReadAuditTrailContents");
 			}
 
+			lock (m_fileLock)
 			try 
 			{
 				if (ValidateAuditTrail())
@@ -175,8 +180,8 @@ namespace AuditTrailServer
 						catch (FileNotFoundException)
 						{
 							//if the audit trail has no entries, create the file.
-							WriteAuditLine(AuditTrailEntryFormatter.GetStartOfAuditTrailHeader());
-							return "Invalid Audit Trail. The digest appears to have been modified since it was last accessed.";
+							WriteAuditLine(null);
+							return ReadAuditTrailContents();
 						}
 					}
 				}
@@ -203,6 +208,7 @@ namespace AuditTrailServer
 				m_logger.Info("Entering ValidateAuditTrail");
 			}
 
+			lock (m_fileLock)
 			try 
 			{
 				string oldHashValue = "";
@@ -245,7 +251,7 @@ namespace AuditTrailServer
 		/// <summary>
 		/// Writes a line to the audit trail file.
 		/// </summary>
-		/// <param name="message">The message to write to the audit trail file.</param>
+		/// <param name="message">The message to write to the audit trail file, or null to only start a new one.</param>
 		public static void WriteAuditLine(string message)
 		{
 			if (m_logger.IsInfoEnabled)
@@ -253,6 +259,7 @@ namespace AuditTrailServer
 				m_logger.Info("Entering WriteAuditLine");
 			}
 
+			lock (m_fileLock)
 			try 
 			{
 				using(IsolatedStorageFile isolatedStorageFile = IsolatedStorageFile.GetUserStoreForAssembly())
@@ -269,8 +276,11 @@ namespace AuditTrailServer
 								writer.WriteLine(Encryption.Encrypt(AuditTrailEntryFormatter.GetStartOfAuditTrailHeader()));
 							}
 
-							Console.WriteLine(message);
-							writer.WriteLine(Encryption.Encrypt(message));
+							if (message != null)
+							{
+								Console.WriteLine(message);
+								writer.WriteLine(Encryption.Encrypt(message));
+							}
 							writer.Flush();
 						}
 					}

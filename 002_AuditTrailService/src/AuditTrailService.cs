@@ -13,6 +13,8 @@ using AuditTrailServer;
 using log4net;
 using log4net.Config;
 
+[assembly: XmlConfigurator(Watch = true)]
+
 namespace AuditTrailService
 {
 	public class AuditTrailService : System.ServiceProcess.ServiceBase
@@ -92,7 +94,7 @@ namespace AuditTrailService
 				properties["impersonate"] = true;
 				properties["secure"] = true;
 
-				ChannelServices.RegisterChannel(new IpcServerChannel(properties, binaryServerFormatterSinkProvider),true);
+				ChannelServices.RegisterChannel(new IpcServerChannel(properties, binaryServerFormatterSinkProvider),false);
 
 				RemotingConfiguration.ApplicationName = "AuditTrail";
 				RemotingConfiguration.RegisterWellKnownServiceType(
