@@ -7,12 +7,8 @@ using log4net;
 using EVTADOR.Serial;
 using EVTADOR.VIRTUi;
 using EVTADOR.VIRTUi.Communications;
-using EVTADOR.VIRTUi.InterProcess;
-using EVTADOR.VIRTUi.Protocols.Factory;
-using EVTADOR.VIRTUi.Protocols.VIRTUi;
 using EVTADOR.VIRTUi.Settings;
 using System.Globalization;
-using EVTADOR.VIRTUi.Settings.Serialization;
 
 namespace EVTADOR.VIRTUi.UI
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Reflection;
 using log4net;
 using EVTADOR.Windows.Forms;
-using EVTADOR.VIRTUi.InterProcess;
 
 
 namespace EVTADOR.VIRTUi.UI

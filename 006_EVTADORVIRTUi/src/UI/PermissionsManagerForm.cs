@@ -295,7 +295,7 @@ namespace EVTADOR.VIRTUi.UI
 				namedParameters.Add("cacheDocument", true);
 				XMLLogonUserManager manager = m_kernel.Resolve<XMLLogonUserManager>(namedParameters);
 
-				string[] resources = manager.GetResourceIDList();
+				string[] resources = manager.GetResourceIDList().ToArray();
 
 				foreach(string resource in resources)
 				{

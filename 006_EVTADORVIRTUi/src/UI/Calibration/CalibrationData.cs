@@ -209,7 +209,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
 
         /// <summary>
         /// Writes every setting read by ReadCalibration back to the indicator in the same order,
-        /// without the terminating carriage return used when querying. A null setting is formatted
+        /// each command terminated like every other outgoing command. A null setting is formatted
         /// as an empty value.
         /// </summary>
         public void SendCalibration()
@@ -221,19 +221,19 @@ namespace EVTADOR.VIRTUi.UI.Calibration
             {
                 if (null != m_communications)
                 {
-                    m_communications.SendImmediateCommand(string.Format("SC{0}.LC.CD={1}", m_scaleNumber, LcCd));
-                    m_communications.SendImmediateCommand(string.Format("SC{0}.LC.CW={1}", m_scaleNumber, LcCw));
-                    m_communications.SendImmediateCommand(string.Format("SC{0}.WVAL={1}", m_scaleNumber, Wval));
-                    m_communications.SendImmediateCommand(string.Format("SC{0}.WLIN.V1={1}", m_scaleNumber, Wlin1Value));
-                    m_communications.SendImmediateCommand(string.Format("SC{0}.WLIN.V2={1}", m_scaleNumber, Wlin2Value));
-                    m_communications.SendImmediateCommand(string.Format("SC{0}.WLIN.V3={1}", m_scaleNumber, Wlin3Value));
-                    m_communications.SendImmediateCommand(string.Format("SC{0}.WLIN.V4={1}", m_scaleNumber, Wlin4Value));
-                    m_communications.SendImmediateCommand(string.Format("SC{0}.WLIN.V5={1}", m_scaleNumber, Wlin5Value));
-                    m_communications.SendImmediateCommand(string.Format("SC{0}.WLIN.W1={1}", m_scaleNumber, Wlin1Count));
-                    m_communications.SendImmediateCommand(string.Format("SC{0}.WLIN.W2={1}", m_scaleNumber, Wlin2Count));
-                    m_communications.SendImmediateCommand(string.Format("SC{0}.WLIN.W3={1}", m_scaleNumber, Wlin3Count));
-                    m_communications.SendImmediateCommand(string.Format("SC{0}.WLIN.W4={1}", m_scaleNumber, Wlin4Count));
-                    m_communications.SendImmediateCommand(string.Format("SC{0}.WLIN.W5={1}", m_scaleNumber, Wlin5Count));
+                    m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.LC.CD={1}", m_scaleNumber, LcCd)));
+                    m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.LC.CW={1}", m_scaleNumber, LcCw)));
+                    m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.WVAL={1}", m_scaleNumber, Wval)));
+                    m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.WLIN.V1={1}", m_scaleNumber, Wlin1Value)));
+                    m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.WLIN.V2={1}", m_scaleNumber, Wlin2Value)));
+                    m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.WLIN.V3={1}", m_scaleNumber, Wlin3Value)));
+                    m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.WLIN.V4={1}", m_scaleNumber, Wlin4Value)));
+                    m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.WLIN.V5={1}", m_scaleNumber, Wlin5Value)));
+                    m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.WLIN.W1={1}", m_scaleNumber, Wlin1Count)));
+                    m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.WLIN.W2={1}", m_scaleNumber, Wlin2Count)));
+                    m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.WLIN.W3={1}", m_scaleNumber, Wlin3Count)));
+                    m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.WLIN.W4={1}", m_scaleNumber, Wlin4Count)));
+                    m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.WLIN.W5={1}", m_scaleNumber, Wlin5Count)));
                 }
             }
             finally

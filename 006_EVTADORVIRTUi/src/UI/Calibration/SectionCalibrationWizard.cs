@@ -1524,6 +1524,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
 			rezeroPage.Size = new Size(545, 607);
 			rezeroPage.SuppressValidation = false;
 			rezeroPage.TabIndex = 13;
+			rezeroPage.ValidatePage += new WizardWorksPage.ValidatePageEventHandler(rezeroPage_ValidatePage);
 			//
 			// rezeroButton
 			//

@@ -591,6 +591,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
             this.calibrateZeroPage,
             this.calibrateSpanPage,
             this.finishPage} );
+            this.wizardWorksControl1.FinishButtonClick += new WizardWorks.WizardWorksControl.FinishButtonClickEventHandler( this.wizardWorksControl1_FinishButtonClick );
             this.wizardWorksControl1.CancelButtonClick += new WizardWorks.WizardWorksControl.CancelButtonClickEventHandler( this.wizardWorksControl1_CancelButtonClick );
             // 
             // weightAmountPage

@@ -2,13 +2,10 @@ using System;
 using System.Windows.Forms;
 using System.Reflection;
 using WizardWorks;
-using WizardWorks.Components.Infragistics;
-using WizardWorks.Components;
 using log4net;
 using EVTADOR.Windows.Forms.Navigation;
 using EVTADOR.Windows.Forms;
 using EVTADOR.VIRTUi.Settings;
-using WizardWorks.Components.Windows;
 using System.Globalization;
 using EVTADOR.VIRTUi.Properties;
 

@@ -276,10 +276,10 @@ namespace EVTADOR.VIRTUi.UI.Configuration
 			System.Windows.Forms.AnchorStyles.Right;
 			this.nonProgressBar1.BackColor = System.Drawing.Color.Transparent;
 			this.nonProgressBar1.Location = new System.Drawing.Point(14, 63);
-			this.nonProgressBar1.MotionStyle = EVTADOR.Windows.Forms.NonProgressBar.HighlightMotionStyle.Left;
+			this.nonProgressBar1.MotionStyle = EVTADOR.Windows.Forms.NonProgressBar.HighlightMotionStyle.LeftToRight;
 			this.nonProgressBar1.Name = "nonProgressBar1";
 			this.nonProgressBar1.Size = new System.Drawing.Size(357, 25);
-			this.nonProgressBar1.Style = EVTADOR.Windows.Forms.NonProgressBar.VisualStyle.Blue;
+			this.nonProgressBar1.Style = EVTADOR.Windows.Forms.NonProgressBar.VisualStyle.Squares;
 			this.nonProgressBar1.TabIndex = 3;
 			this.nonProgressBar1.UseThemes = true;
 			//

@@ -1,0 +1,9 @@
+namespace EVTADOR.VIRTUi.UI.Calibration
+{
+    /// <summary>
+    /// Corner-match calibration wizard.
+    /// </summary>
+    public interface ICalMatchCalibrationWizard : IDialog
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace EVTADOR.VIRTUi.UI.Configuration
+{
+    /// <summary>
+    /// Error notification settings dialog.
+    /// </summary>
+    public interface IErrorNotificationConfigurationForm : IDialog
+    {
+    }
+}
