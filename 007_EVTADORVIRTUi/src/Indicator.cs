@@ -349,6 +349,11 @@ namespace EVTADOR.VIRTUi
                 // Windsor matches this dictionary key by name to the component's constructor
                 // parameter.
                 args.Add("indicator", this);
+                // Arguments reach only the component resolved, not its dependencies, so the
+                // manager's parts that take the indicator are resolved with it first.
+                args.Add("commandHelper", m_kernel.Resolve<IiQubeCommandHelper>(args));
+                args.Add("versionNumber", m_kernel.Resolve<IiQubeVersionNumber>(args));
+                args.Add("serialNumber", m_kernel.Resolve<IiQubeSerialNumber>(args));
 
                 m_iqubeManager = m_kernel.Resolve<IiQubeManager>(args);
                 m_scales = new IScaleController[5];

@@ -333,6 +333,9 @@ namespace EVTADOR.VIRTUi.Net
                             }
                         }
                     }
+                    // Nothing read: the peer has closed, so the slot is given back
+                    else
+                        Close();
                 }
                 catch (Exception)
                 {
