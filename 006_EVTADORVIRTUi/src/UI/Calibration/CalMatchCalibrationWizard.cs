@@ -653,7 +653,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
 			{
 				// The audit entry is always written. The due date is moved and saved only when
 				// AutoAdjustDueDate is set.
-				App.AuditTrail.AddEntry(new AuditTrail.AddTextEntryRequest(Resources.CornerMatchCalibrationCompletedSuccessfully, m_securityManager.CurrentPrincipal.Identity.Name));
+				App.AuditTrail?.AddEntry(new AuditTrail.AddTextEntryRequest(Resources.CornerMatchCalibrationCompletedSuccessfully, m_securityManager.CurrentPrincipal.Identity.Name));
 				
 				if (m_calibrationSettings.AutoAdjustDueDate)
 				{

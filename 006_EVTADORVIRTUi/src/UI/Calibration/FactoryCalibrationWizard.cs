@@ -615,7 +615,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration {
             try {
                 // The audit entry is written under the current user's identity before the due date
                 // is touched, so it is recorded even if saving settings fails.
-                App.AuditTrail.AddEntry(new AuditTrail.AddTextEntryRequest(Properties.Resources.MultiPointCalibrationCompletedSuccessfully, m_securityManager.CurrentPrincipal.Identity.Name));
+                App.AuditTrail?.AddEntry(new AuditTrail.AddTextEntryRequest(Properties.Resources.MultiPointCalibrationCompletedSuccessfully, m_securityManager.CurrentPrincipal.Identity.Name));
 
                 // The due date moves and the settings are saved only when auto-adjust is on.
                 // Otherwise the settings are left unchanged.

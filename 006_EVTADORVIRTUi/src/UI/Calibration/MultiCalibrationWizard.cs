@@ -549,7 +549,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
             {
                 // The audit entry records the name of the current principal. The due date moves
                 // and the settings are saved only when AutoAdjustDueDate is set.
-                App.AuditTrail.AddEntry(new AuditTrail.AddTextEntryRequest(Properties.Resources.CornerMatchCalibrationCompletedSuccessfully, m_securityManager.CurrentPrincipal.Identity.Name));
+                App.AuditTrail?.AddEntry(new AuditTrail.AddTextEntryRequest(Properties.Resources.CornerMatchCalibrationCompletedSuccessfully, m_securityManager.CurrentPrincipal.Identity.Name));
                 if (m_calibrationSettings.AutoAdjustDueDate)
                 {
                     m_calibrationSettings.AdjustDueDate();

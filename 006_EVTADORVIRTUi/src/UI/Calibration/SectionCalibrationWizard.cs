@@ -765,7 +765,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
 			{
 				// The audit entry is recorded under the identity of the current principal before
 				// the due date is touched.
-				App.AuditTrail.AddEntry(new AddTextEntryRequest(Resources.CornerMatchCalibrationCompletedSuccessfully, m_securityManager.CurrentPrincipal.Identity.Name));
+				App.AuditTrail?.AddEntry(new AddTextEntryRequest(Resources.CornerMatchCalibrationCompletedSuccessfully, m_securityManager.CurrentPrincipal.Identity.Name));
 
 				// The due date is changed and saved only when auto-adjust is on. Otherwise the
 				// settings are left as they were.

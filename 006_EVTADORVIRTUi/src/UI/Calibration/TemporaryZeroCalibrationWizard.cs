@@ -494,7 +494,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
             try
             {
                 // Record audit trail entry
-                App.AuditTrail.AddEntry(
+                App.AuditTrail?.AddEntry(
                     new AuditTrail.AddTextEntryRequest( Properties.Resources.TemporaryZeroCalibrationSuccessful,
                     m_securityManager.CurrentPrincipal.Identity.Name ) );
 
