@@ -8,7 +8,6 @@ using AuditTrail;
 using log4net;
 using EVTADOR.Threading;
 using EVTADOR.VIRTUi.Communications;
-using EVTADOR.VIRTUi.FlashBootloader;
 using EVTADOR.VIRTUi.Settings;
 
 namespace EVTADOR.VIRTUi
@@ -321,10 +320,10 @@ namespace EVTADOR.VIRTUi
             try
             {
                 string com;
-                // DIGITAL and FIBER scale links read their serial settings from the COM2 keys;
+                // RS232 and FIBER scale links read their serial settings from the COM2 keys;
                 // every other type uses COM1. For example, with FIBER the address comes from
                 // "COM2.ADDRESS".
-                if (m_communicationsSettings.ScaleCommunicationType == ScaleCommunicationTypes.DIGITAL || m_communicationsSettings.ScaleCommunicationType == ScaleCommunicationTypes.FIBER)
+                if (m_communicationsSettings.ScaleCommunicationType == ScaleCommunicationTypes.RS232 || m_communicationsSettings.ScaleCommunicationType == ScaleCommunicationTypes.FIBER)
                 {
                     com = "COM2";
                 }
@@ -396,7 +395,7 @@ namespace EVTADOR.VIRTUi
                         // ignore exception and use default
                     }
                 }
-                key = string.Format("{0}.STRM.PRE", com);
+                key = string.Format("{0}.STRM.PREF", com);
                 if (config.ContainsKey(key))
                 {
                     try

@@ -258,7 +258,7 @@ namespace EVTADOR.VIRTUi
 
 				// The port the indicator's shell uses depends on the scale link. A serial or fiber
 				// link puts it on COM2; any other link type puts it on COM1.
-				if ((ScaleCommunicationTypes.SERIAL == m_communicationsSettings.ScaleCommunicationType) || (ScaleCommunicationTypes.FIBER == m_communicationsSettings.ScaleCommunicationType))
+				if ((ScaleCommunicationTypes.RS232 == m_communicationsSettings.ScaleCommunicationType) || (ScaleCommunicationTypes.FIBER == m_communicationsSettings.ScaleCommunicationType))
 				{
 					shellPortName = "COM2";
 				}

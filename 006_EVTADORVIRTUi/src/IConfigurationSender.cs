@@ -4,6 +4,7 @@ namespace EVTADOR.VIRTUi
 	{
 		bool Send();
 		/// <summary>
+		/// Each flag selects one group of settings to send. The result reports success.
 		/// Sends only the sections whose flags are set. Returns false as soon as any section fails,
 		/// and later sections are then skipped.
 		/// </summary>

@@ -14,7 +14,7 @@ namespace EVTADOR.VIRTUi
 	/// Raises CalibrationDue and sends one log notification once NextCalibrationDate is earlier
 	/// than the current time, checked on a timer while DisplayCalibrationNotification is true.
 	/// </summary>
-	public class NextCalibrationMonitor : INextCalibrationMonitor
+	public class NextCalibrationMonitor : IDisposable, INextCalibrationMonitor
 	{
 		private static readonly ILog m_logger = LogManager.GetLogger( MethodInfo.GetCurrentMethod().DeclaringType );
 		

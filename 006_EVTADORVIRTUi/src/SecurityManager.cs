@@ -15,7 +15,7 @@ using Castle.Windsor;
 namespace EVTADOR.VIRTUi
 {
 	#region SecurityManager
-	public class SecurityManager : EVTADOR.Security.ISecurityManager
+	public class SecurityManager : ISecurityManager
 	{
 		private object LoggedInLock = new object();
 		private object PrincipalLock = new object();
@@ -36,6 +36,11 @@ namespace EVTADOR.VIRTUi
 			}
 			try
 			{
+				if(kernel == null)
+				{
+					throw new ArgumentNullException("kernel can not be null.");
+				}
+
 				m_kernel = kernel;
 				m_currentPrincipal = new GenericPrincipal(new GenericIdentity(""), new string[] {});
 			}

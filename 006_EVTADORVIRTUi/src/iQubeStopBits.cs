@@ -1,4 +1,3 @@
-using EVTADOR.Enumerations;
 
 namespace EVTADOR.VIRTUi
 {

@@ -12,6 +12,7 @@ namespace EVTADOR.VIRTUi.Formatters {
 
 	/// <summary>
 	/// Defines a virtui ticket formatter
+	/// Builds ticket text; preview marks output meant for on-screen preview rather than printing.
 	/// </summary>
 	public interface ITicketFormatter {
 
@@ -95,7 +96,7 @@ namespace EVTADOR.VIRTUi.Formatters {
 				rgx = new Regex("<T>", RegexOptions.IgnoreCase);
 				// The scale number is used as a one-based index, so scale 0 or a number beyond the
 				// configured scales throws here.
-				if (RegulatoryHelper.PrintPT(m_settingsManager.ScaleSettings[snapshot.ScaleNumber - 1].RegulatoryAgency) == RegulatoryModes.NTEP) {
+				if (RegulatoryHelper.PrintPT(m_settingsManager.ScaleSettings[snapshot.ScaleNumber - 1].RegulatoryAgency) == YesNo.Yes) {
 					format = rgx.Replace(format, string.Format("{0} {1} PT", snapshot.TareWeight.ToString(CultureInfo.CurrentCulture), snapshot.PrintableUnitsString));
 				}
 				else {

@@ -1,3 +1,5 @@
+using EVTADOR.VIRTUi.Settings;
+
 namespace EVTADOR.VIRTUi.Serial
 {
     /// <summary>

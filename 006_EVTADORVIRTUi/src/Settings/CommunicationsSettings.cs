@@ -101,7 +101,7 @@ namespace EVTADOR.VIRTUi.Settings
     private bool m_EDPPrint = false;
     private int m_EDPstop = 0;
     private int m_edpStreamScale = 0;
-    private EndOfLineTerminators m_EDPTerminator = EndOfLineTerminators.None;
+    private EndOfLineTerminators m_EDPTerminator = EndOfLineTerminators.CRLF;
 
     private bool m_iqubeStream = false;
     private bool m_printerPrintDestination = false;
@@ -113,7 +113,7 @@ namespace EVTADOR.VIRTUi.Settings
     private int m_PRNparity = 0;
     private string m_PRNport = null;
     private int m_PRNstop = 0;
-    private EndOfLineTerminators m_PRNTerminator = EndOfLineTerminators.None;
+    private EndOfLineTerminators m_PRNTerminator = EndOfLineTerminators.CRLF;
 
     private int m_scaleBaudRate = 0;
     private ScaleCommunicationTypes m_scaleCommunicationType = ScaleCommunicationTypes.RS232;
@@ -123,7 +123,7 @@ namespace EVTADOR.VIRTUi.Settings
     private string m_scalePort = null;
     private int m_scaleStopBits = 0;
     private int m_scaleTcpPort = 0;
-    private StreamFormats m_streamFormat = StreamFormats.None;
+    private StreamFormats m_streamFormat = StreamFormats.GalbeTro;
     private bool m_windowsPrintDestination = false;
 
     #endregion

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using EVTADOR.Core;
-using EVTADOR.Core.CompositionContainer;
-using EVTADOR.Application;
 using EVTADOR.Threading;
 using EVTADOR.Settings;
 

@@ -295,7 +295,7 @@ namespace EVTADOR.VIRTUi.Settings
 
          try
          {
-            return terminator == EndOfLineTerminators.CR_LF ? "\r\n" : "\r";
+            return terminator == EndOfLineTerminators.CRLF ? "\r\n" : "\r";
          }
          finally
          {

@@ -1,6 +1,4 @@
 using System;
-using EVTADOR.Core;
-using EVTADOR.Application;
 using EVTADOR.Threading;
 using EVTADOR.Settings;
 

@@ -1,0 +1,11 @@
+using System;
+
+namespace EVTADOR.VIRTUi.Serial
+{
+	/// <summary>
+	/// Event data of SendProgressEventHandler.
+	/// </summary>
+	public class SendProgressEventArgs : EventArgs
+	{
+	}
+}
