@@ -7,5 +7,8 @@ namespace EVTADOR.Settings
 	{
 		bool Load();
 		bool Save();
+		void LoadDefaults();
+		bool Import(IPersistSettings settings);
+		bool Export(IPersistSettings settings);
 	}
 }
