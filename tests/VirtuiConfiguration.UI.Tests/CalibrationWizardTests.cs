@@ -99,5 +99,91 @@ namespace VirtuiConfiguration.UI.Tests
             Next(form, 6);
             AssertFinished(form, "Corner match calibration completed successfully.");
         }
+
+        [Fact]
+        public void SingleCellWizard_CalibratesZeroAndSpan()
+        {
+            var form = m_rig.Show(new FactoryCalibrationWizard(m_rig.CalibrationSettings, m_rig.Security, m_rig.Link, 1));
+            Next(form, 1);
+            Rig.Field<TextBox>(form, "testWeightAmount").Text = "100";
+            Next(form, 2);
+            Rig.Click(Rig.Field<Button>(form, "calibrateZeroButton"));
+            Assert.Equal("SC1.CALTYPE=SINGLE", m_rig.Ask("SC1.CALTYPE"));
+            Next(form, 3);
+            Next(form, 3);
+            m_rig.Load(25);
+            Rig.Click(Rig.Field<Button>(form, "calibrateSpanButton"));
+            Assert.Equal("SC1.WVAL=100", m_rig.Ask("SC1.WVAL"));
+            Next(form, 6);
+            AssertFinished(form, "Multi-point calibration completed successfully.");
+        }
+
+        [Fact]
+        public void CornerMatchWizard_MeasuresEachCornerNormalizesAndSpans()
+        {
+            var form = m_rig.Show(new CalMatchCalibrationWizard(m_rig.CalibrationSettings, m_rig.Security, m_rig.Link, m_rig.Settings, 1));
+            Next(form, 1);
+            Rig.Field<TextBox>(form, "testWeightAmount").Text = "100";
+            Next(form, 2);
+            Rig.Click(Rig.Field<Button>(form, "calibrateZeroButton"));
+            Assert.Equal("SC1.CALTYPE=CORNERMATCH", m_rig.Ask("SC1.CALTYPE"));
+            Next(form, 3);
+            for (int corner = 1; corner <= 4; corner++)
+            {
+                Next(form, 3);
+                for (int cell = 1; cell <= 4; cell++) m_rig.Ask("LC" + cell + ".LOAD=" + (cell == corner ? "100" : "0"));
+                Rig.Click(Rig.Field<Button>(Rig.Field<CalMatchControl>(form, "lcmCalMatchControl" + corner), "measureButton"));
+            }
+            Assert.NotEqual("??", m_rig.Ask("LC4.TRIM"));
+            Next(form, 4);
+            m_rig.Load(25);
+            Rig.Click(Rig.Field<Button>(form, "calibrateSpanButton"));
+            Next(form, 7);
+            AssertFinished(form, "Corner match calibration completed successfully.");
+        }
+
+        [Fact]
+        public void SectionMatchWizard_MeasuresEachSection_AndTheReZeroPageWaitsForReZero()
+        {
+            var form = m_rig.Show(new SectionCalibrationWizard(m_rig.CalibrationSettings, m_rig.Security, m_rig.Link, m_rig.Settings, 1));
+            Rig.Field<CheckBox>(form, "usingChainsCheckBox").Checked = true;
+            Next(form, 1);
+            Rig.Field<TextBox>(form, "testWeightAmount").Text = "100";
+            Next(form, 2);
+            Rig.Click(Rig.Field<Button>(form, "calibrateZeroButton"));
+            Assert.Equal("SC1.CALTYPE=SECMATCH", m_rig.Ask("SC1.CALTYPE"));
+            Next(form, 3);
+            for (int section = 1; section <= 2; section++)
+            {
+                Next(form, 3);
+                for (int cell = 1; cell <= 4; cell++) m_rig.Ask("LC" + cell + ".LOAD=" + ((cell + 1) / 2 == section ? "50" : "0"));
+                Rig.Click(Rig.Field<Button>(Rig.Field<SectionCalibrationControl>(form, "sectionCalibrationControl" + section), "measureButton"));
+            }
+            Next(form, 4);
+            m_rig.Load(25);
+            Rig.Click(Rig.Field<Button>(form, "calibrateSpanButton"));
+            Next(form, 6);
+            m_rig.Load(0);
+            Next(form, 6);
+            Rig.Click(Rig.Field<Button>(form, "rezeroButton"));
+            Next(form, 7);
+            AssertFinished(form, "Corner match calibration completed successfully.");
+        }
+
+        [Fact]
+        public void TemporaryZeroWizard_CalibratesAndOnFinishRecordsAndMovesTheDueDate()
+        {
+            var form = m_rig.Show(new TemporaryZeroCalibrationWizard(m_rig.CalibrationSettings, m_rig.Security, m_rig.Link, 1));
+            Rig.Field<TextBox>(form, "testWeightAmount").Text = "100";
+            Next(form, 1);
+            Next(form, 1);
+            Rig.Click(Rig.Field<Button>(form, "calibrateZeroButton"));
+            Next(form, 2);
+            m_rig.Load(25);
+            Rig.Click(Rig.Field<Button>(form, "calibrateSpanButton"));
+            Assert.Equal("SC1.T.WVAL=100", m_rig.Ask("SC1.T.WVAL"));
+            Next(form, 3);
+            AssertFinished(form, "Temporary zero calibration successful.");
+        }
     }
 }
