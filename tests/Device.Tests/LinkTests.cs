@@ -29,10 +29,18 @@ namespace Device.Tests
         public LinkTests()
         {
             Directory.CreateDirectory(m_dir);
-            var standIn = Start("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "iQubeStandIn.exe") + "\" 0 LC1.LOAD=10 LC2.LOAD=20.5");
-            var firstLine = standIn.StandardOutput.ReadLineAsync();
-            Assert.True(firstLine.Wait(TimeSpan.FromSeconds(20)), "stand-in did not start");
-            m_port = int.Parse(firstLine.Result.Substring(firstLine.Result.LastIndexOf(':') + 1));
+            try
+            {
+                var standIn = Start("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "iQubeStandIn.exe") + "\" 0 LC1.LOAD=10 LC2.LOAD=20.5");
+                var firstLine = standIn.StandardOutput.ReadLineAsync();
+                Assert.True(firstLine.Wait(TimeSpan.FromSeconds(20)), "stand-in did not start");
+                m_port = int.Parse(firstLine.Result.Substring(firstLine.Result.LastIndexOf(':') + 1));
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
         }
 
         public void Dispose()
@@ -125,7 +133,13 @@ namespace Device.Tests
                         foreach (var reply in new[] { "\x02\x05SC1.GRADS=5000\x03\r", "\x02\x06SC1.GRADS=6000\x03\r" })
                         {
                             var command = new StringBuilder();
-                            while (!command.ToString().EndsWith("\r")) command.Append((char)stream.ReadByte());
+                            int b;
+                            do
+                            {
+                                if ((b = stream.ReadByte()) < 0) return;
+                                command.Append((char)b);
+                            }
+                            while (b != '\r');
                             received.Add(command.ToString());
                             var bytes = Encoding.ASCII.GetBytes(reply);
                             stream.Write(bytes, 0, bytes.Length);
