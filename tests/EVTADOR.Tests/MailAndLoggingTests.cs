@@ -72,7 +72,7 @@ namespace EVTADOR.Tests
 			LoggingSettings settings = new LoggingSettings
 			{
 				FileLogging = true, FileLog = m_dir.File("errors.log"),
-				EmailLogging = true, EmailServer = "127.0.0.1", EmailFrom = "scale@example.com", EmailTo = "operator@example.com", Subject = "Scale 1"
+				EmailLogging = true, EmailServer = "127.0.0.1", EmailFrom = "scale@example.com", EmailTo = "operator@example.com; service@example.com", Subject = "Scale 1"
 			};
 
 			using (SmtpSink sink = new SmtpSink())
@@ -81,6 +81,8 @@ namespace EVTADOR.Tests
 
 				Assert.Contains("Subject: Scale 1\r\n", sink.WaitForMessage());
 				Assert.Contains("Cell 3 overload", sink.Data);
+				Assert.Contains("RCPT TO: operator@example.com\n", sink.Envelope);
+				Assert.Contains("RCPT TO: service@example.com\n", sink.Envelope);
 			}
 			Assert.EndsWith(" Cell 3 overload" + Environment.NewLine, File.ReadAllText(settings.FileLog));
 		}
@@ -99,10 +101,11 @@ namespace EVTADOR.Tests
 		}
 
 		[Fact]
-		public void EndNotify_RaisesTheDatabaseAgentsFailure()
+		public void EndNotify_RaisesTheDatabaseAgentsFailure_AfterTheOtherAgentsSent()
 		{
 			LoggingSettings settings = new LoggingSettings
 			{
+				FileLogging = true, FileLog = m_dir.File("errors.log"),
 				DatabaseLogging = true, DatabaseConnectionString = "Data Source=127.0.0.1,1;Initial Catalog=Log;Integrated Security=false;User ID=u;Password=p;Connect Timeout=2"
 			};
 			ILoggingManager manager = LoggingManager.Create();
@@ -111,6 +114,7 @@ namespace EVTADOR.Tests
 
 			Assert.True(result.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(30)));
 			Assert.Throws<SqlException>(() => manager.EndNotify(result));
+			Assert.Contains("Cell 3 overload", File.ReadAllText(settings.FileLog));
 		}
 
 		[Fact]

@@ -5,7 +5,8 @@ namespace EVTADOR.Logging
 {
 	/// <summary>
 	/// Sends a notification to every agent the factory returns for the settings, in the
-	/// factory's order. The asynchronous pair runs Notify on a pool thread.
+	/// factory's order. An agent that fails does not keep the later ones from sending; the first
+	/// failure is thrown once all have been tried. The asynchronous pair runs Notify on a pool thread.
 	/// </summary>
 	public class LoggingManager : ILoggingManager
 	{
@@ -24,10 +25,21 @@ namespace EVTADOR.Logging
 
 		public void Notify(AgentFactory factory, string message, ILoggingSettings settings)
 		{
+			Exception failure = null;
 			foreach (IAgent agent in factory.GetAgents(settings))
 			{
-				agent.Notify(message, settings);
+				try
+				{
+					agent.Notify(message, settings);
+				}
+				catch (Exception ex)
+				{
+					if (failure == null)
+						failure = ex;
+				}
 			}
+			if (failure != null)
+				throw failure;
 		}
 
 		public IAsyncResult BeginNotify(AgentFactory factory, string message, ILoggingSettings settings, AsyncCallback callback, object state)

@@ -4,7 +4,8 @@ using EVTADOR.Net.Mail;
 namespace EVTADOR.Logging.Agents
 {
 	/// <summary>
-	/// Mails the message from EmailFrom to EmailTo through the SMTP server EmailServer.
+	/// Mails the message from EmailFrom to EmailTo (one address, or several separated by ';' or ',')
+	/// through the SMTP server EmailServer.
 	/// </summary>
 	public class EmailAgent : IAgent
 	{
@@ -14,7 +15,8 @@ namespace EVTADOR.Logging.Agents
 		{
 			MailMessage mail = new MailMessage();
 			mail.From = settings.EmailFrom;
-			mail.To.Add(settings.EmailTo);
+			foreach (string address in settings.EmailTo.Split(new char[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries))
+				mail.To.Add(address.Trim());
 			mail.Subject = settings.Subject;
 			mail.Body = message;
 
