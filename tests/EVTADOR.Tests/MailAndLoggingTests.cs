@@ -67,6 +67,15 @@ namespace EVTADOR.Tests
 		}
 
 		[Fact]
+		public void QuotedPrintable_EncodesAsTheDeclaredIso88591AndDecodesBack()
+		{
+			string encoded = QuotedPrintableCodec.Encode("Z\u00e4hler = 5\r\n");
+
+			Assert.Equal("Z=E4hler =3D 5=0D=0A", encoded);
+			Assert.Equal("Z\u00e4hler = 5\r\n", QuotedPrintableCodec.Decode(encoded));
+		}
+
+		[Fact]
 		public void Notify_WritesTheFileLogAndMailsTheMessage()
 		{
 			LoggingSettings settings = new LoggingSettings

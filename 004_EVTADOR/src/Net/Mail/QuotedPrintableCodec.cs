@@ -56,7 +56,8 @@ namespace EVTADOR.Net.Mail
 
 		public static string Encode( string buffer ) 
 		{
-			return QPEncode( Encoding.Default.GetBytes( buffer ) );
+			// iso-8859-1, the charset the message header names and QPDecode reads the bytes as.
+			return QPEncode( Encoding.GetEncoding( 28591 ).GetBytes( buffer ) );
 		}
 
 		public static string Decode( string buffer ) 
