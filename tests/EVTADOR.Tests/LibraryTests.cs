@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using EVTADOR.Support;
 using EVTADOR.Windows.Forms;
@@ -82,6 +83,34 @@ namespace EVTADOR.Tests
 				Assert.True(first.FirstInstance);
 				using (SingleInstance second = new SingleInstance())
 					Assert.False(second.FirstInstance);
+			}
+		}
+
+		[Fact]
+		public void SplashScreen_HideClosesItWithoutAFaultOnTheSplashThread()
+		{
+			object fault = null;
+			UnhandledExceptionEventHandler record = (s, e) => fault = e.ExceptionObject;
+			AppDomain.CurrentDomain.UnhandledException += record;
+			try
+			{
+				SplashForm splash = new SplashForm();
+				SplashScreenController.Show(splash, 30);
+				for (int i = 0; i < 200 && !splash.Visible; i++)
+					Thread.Sleep(50);
+				Assert.True(splash.Visible);
+
+				SplashScreenController.Hide();
+				SplashScreenController.SetStatusMessage("ignored after Hide");
+
+				// The splash thread goes on after ShowDialog returns.
+				Thread.Sleep(1000);
+				Assert.False(splash.Visible);
+				Assert.Null(fault);
+			}
+			finally
+			{
+				AppDomain.CurrentDomain.UnhandledException -= record;
 			}
 		}
 

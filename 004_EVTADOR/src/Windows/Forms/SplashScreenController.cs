@@ -24,11 +24,13 @@ namespace EVTADOR.Windows.Forms
 			{
 				// If it doesn't require invoking, it must be in the spawned thread. 
 				// This is a smart form and will close on a timer.
-				m_splashForm.MaximumDisplayTime = m_maxDisplayTime;
-				m_splashForm.ShowDialog();
+				// Hide clears m_splashForm while this thread is still running, so a local is used.
+				SplashForm splashForm = m_splashForm;
+				splashForm.MaximumDisplayTime = m_maxDisplayTime;
+				splashForm.ShowDialog();
 				// These lines run only after ShowDialog returns, that is after the form has
 				// closed.
-				m_splashForm.Refresh();
+				splashForm.Refresh();
 				
 				// Now that we're fully drawn, spin a few messages to allow the window
 				// to finish drawing itself in the alloted time.
