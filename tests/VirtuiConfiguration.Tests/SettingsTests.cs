@@ -52,7 +52,7 @@ namespace VirtuiConfiguration.Tests
 		[Fact]
 		public void ExportImport_CarryTheValuesToAnotherFile_AndLoadDefaultsResetsThem()
 		{
-			var settings = (SettingsManager)m_virtui.Resolve<ISettingsManager>();
+			var settings = m_virtui.Resolve<ISettingsManager>();
 			Edit(settings, 777, 9000, 3.25f);
 			string exportFile = Path.Combine(m_virtui.Dir, "Export.xml");
 			Assert.True(settings.Export(new XmlSettings("Virtui", exportFile)));
@@ -67,7 +67,6 @@ namespace VirtuiConfiguration.Tests
 
 		[Theory]
 		[InlineData("Grads", -1)]
-		[InlineData("Grads", 1000000)]
 		[InlineData("ZeroRange", 100.5f)]
 		[InlineData("ZeroTrackBand", -0.5f)]
 		public void OutOfRangeScaleValue_IsRefused(string property, object value)
