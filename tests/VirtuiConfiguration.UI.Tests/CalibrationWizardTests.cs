@@ -185,5 +185,29 @@ namespace VirtuiConfiguration.UI.Tests
             Next(form, 3);
             AssertFinished(form, "Temporary zero calibration successful.");
         }
+
+        [Fact]
+        public void SingleCellWizard_CancelAfterTheZeroAsksAndPutsTheOldCalibrationBack()
+        {
+            m_rig.Ask("SC1.WVAL=100");
+            var form = m_rig.Show(new FactoryCalibrationWizard(m_rig.CalibrationSettings, m_rig.Security, m_rig.Link, 1));
+            Next(form, 1);
+            Rig.Field<TextBox>(form, "testWeightAmount").Text = "80";
+            Next(form, 2);
+            Rig.Click(Rig.Field<Button>(form, "calibrateZeroButton"));
+            Next(form, 3);
+            m_rig.Load(20);
+            Rig.Click(Rig.Field<Button>(form, "calibrateSpanButton"));
+            Assert.Equal("SC1.WVAL=80", m_rig.Ask("SC1.WVAL"));
+
+            Rig.AnswerMessageBox("Confirm Cancel", DialogResult.No);
+            Press(form, "cancelButton");
+            Assert.False(form.IsDisposed, "Cancel answered No closed the wizard");
+            Rig.AnswerMessageBox("Confirm Cancel", DialogResult.Yes);
+            Press(form, "cancelButton");
+            Assert.True(form.IsDisposed, "Cancel answered Yes left the wizard open");
+            Assert.Equal("SC1.WVAL=100", m_rig.Ask("SC1.WVAL"));
+            Assert.Empty(m_rig.Audit.Entries);
+        }
     }
 }

@@ -123,6 +123,25 @@ namespace VirtuiConfiguration.UI.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Answers the next message box titled so by clicking its button for the answer (within 10 s).</summary>
+        public static void AnswerMessageBox(string title, DialogResult answer)
+        {
+            var timer = new Timer { Interval = 50 };
+            var until = DateTime.UtcNow.AddSeconds(10);
+            timer.Tick += delegate
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == title);
+                if (box == null && DateTime.UtcNow < until) return;
+                timer.Stop();
+                timer.Dispose();
+                if (box == null) return;
+                var button = box.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == answer.ToString());
+                if (button != null) button.PerformClick();
+                else { box.DialogResult = answer; box.Close(); }
+            };
+            timer.Start();
+        }
+
         public void Dispose()
         {
             foreach (var form in m_forms) if (!form.IsDisposed) form.Dispose();

@@ -799,6 +799,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration {
             this.calibrationTypePage.Size = new System.Drawing.Size(546, 392);
             this.calibrationTypePage.SuppressValidation = false;
             this.calibrationTypePage.TabIndex = 9;
+            this.calibrationTypePage.PageExit += new WizardWorks.WizardWorksPage.PageExitEventHandler(this.scaleSelectPage_PageExit);
             this.calibrationTypePage.ValidatePage += new WizardWorks.WizardWorksPage.ValidatePageEventHandler(this.calibrationTypePage_ValidatePage);
             // 
             // linearCalibrationButton
