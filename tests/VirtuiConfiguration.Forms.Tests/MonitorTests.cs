@@ -21,6 +21,8 @@ namespace VirtuiConfiguration.Forms.Tests
 			Assign(1, 1, 2);
 			Assign(2, 7);	// no such cell in the box: its query is refused
 			var link = Box("LC1.LOAD=250", "LC2.LOAD=500");
+			foreach (var query in new[] { "LC1.RMV", "LC1.CMV", "LC1.WEIGHT", "LC1.COUNTS" })
+				link.GetTerminatedData(link.PrepareOutgoingCommand(query));	// the monitor waits only 100 ms for each reply
 
 			var form = Show(new CellMonitorForm(Settings, link));
 			var monitor = (MonitorControl)form.Controls["Child"];

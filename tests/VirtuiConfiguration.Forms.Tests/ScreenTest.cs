@@ -60,6 +60,7 @@ namespace VirtuiConfiguration.Forms.Tests
 			{
 				if (m_previousUsers != null) File.WriteAllBytes(m_userFile, m_previousUsers);
 				else File.Delete(m_userFile);
+				File.Delete(m_userFile + ".lock");
 			}
 			foreach (var form in m_forms) form.Dispose();
 			Application.DoEvents();
@@ -74,13 +75,20 @@ namespace VirtuiConfiguration.Forms.Tests
 
 		/// <summary>
 		/// Puts the users.xml shipped beside the program where SecurityManager keeps it (it copies it from the program's
-		/// folder, which the test host is not); what was there is put back on Dispose.
+		/// folder, which the test host is not); what was there is put back on Dispose. The file is machine-wide, so test
+		/// processes take turns through users.xml.lock beside it (created exclusively, deleted on Dispose).
 		/// </summary>
 		protected string ShippedUsers()
 		{
-			m_userFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Contoso Instruments", "Virtui2", "users.xml");
+			var userFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Contoso Instruments", "Virtui2", "users.xml");
+			Directory.CreateDirectory(Path.GetDirectoryName(userFile));
+			for (var deadline = DateTime.UtcNow.AddSeconds(60); ; System.Threading.Thread.Sleep(100))
+			{
+				try { new FileStream(userFile + ".lock", FileMode.CreateNew).Dispose(); break; }
+				catch (IOException) { if (DateTime.UtcNow > deadline) File.Delete(userFile + ".lock"); }	// left by a killed run
+			}
+			m_userFile = userFile;
 			if (File.Exists(m_userFile)) m_previousUsers = File.ReadAllBytes(m_userFile);
-			Directory.CreateDirectory(Path.GetDirectoryName(m_userFile));
 			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "users.xml"), m_userFile, true);
 			Assert.Equal(m_userFile, Security.UserFileURL);
 			return m_userFile;
