@@ -88,6 +88,21 @@ namespace VirtuiConfiguration.Tests
 		}
 
 		[Fact]
+		public void DefaultsOfANewFile_ReadTheSameInACommaDecimalCulture()
+		{
+			var culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal(1.9f, m_virtui.Resolve<ISettingsManager>().ScaleSettings[0].ZeroRange);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+
+		[Fact]
 		public void AuditedSave_WritesValueChangedEntriesForTheLoggedOnUser()
 		{
 			string store = Path.Combine(m_virtui.Dir, "isolated");

@@ -186,8 +186,8 @@ namespace EVTADOR.VIRTUi.Settings
                         // SaveSettings, which writes them the same way. A stored "1.9" therefore
                         // parses as 1.9 and not as 19.
                         m_grads[0] = Int32.Parse(persistSettings.GetSetting(sectionName, "Graduations", GRADS.ToString(CultureInfo.InvariantCulture), decryptFunctor), CultureInfo.InvariantCulture);
-                        m_zeroTrackBand[0] = Single.Parse(persistSettings.GetSetting(sectionName, "ZeroTrackBand", ZERO_TRACK.ToString(), decryptFunctor), CultureInfo.InvariantCulture);
-                        m_zeroRange[0] = Single.Parse(persistSettings.GetSetting(sectionName, "ZeroRange", ZERO_RANGE.ToString(), decryptFunctor), CultureInfo.InvariantCulture);
+                        m_zeroTrackBand[0] = Single.Parse(persistSettings.GetSetting(sectionName, "ZeroTrackBand", ZERO_TRACK.ToString(CultureInfo.InvariantCulture), decryptFunctor), CultureInfo.InvariantCulture);
+                        m_zeroRange[0] = Single.Parse(persistSettings.GetSetting(sectionName, "ZeroRange", ZERO_RANGE.ToString(CultureInfo.InvariantCulture), decryptFunctor), CultureInfo.InvariantCulture);
                         m_motionBand[0] = Int32.Parse(persistSettings.GetSetting(sectionName, "MotionBand", ScaleSettings.MOTION_BAND.ToString(), decryptFunctor), CultureInfo.InvariantCulture);
                         // Enum.Parse is called with ignoreCase set to true, so stored text such as
                         // "fullscaleplustwopercent" is accepted. Text that matches no member
