@@ -1040,8 +1040,17 @@ namespace EVTADOR.VIRTUi.UI.Configuration
 
 			try
 			{
-				// Reloads the list, layout and buttons for the selected platform only. The cell
-				// flag array and the available-cell tree are not rebuilt.
+				// Reloads the cell flag array and the available-cell tree, then the list, layout and
+				// buttons for the selected platform.
+				Array.Clear( m_assignedCells, 0, m_assignedCells.Length );
+				foreach ( ScaleSettings s in m_settingsManager.ScaleSettings )
+				{
+					foreach ( int i in s.AssignedCells )
+					{
+						m_assignedCells[i - 1] = true;
+					}
+				}
+				this.LoadAvailableCells();
 				LoadData();
 			}
 			finally
