@@ -40,6 +40,10 @@ namespace VirtuiConfiguration.Forms.Tests
 			Leave(capacity);
 			Assert.Equal(750, cell.Capacity);
 			Assert.Equal("Enter a whole number.", Error(view, "errorProvider", capacity));
+
+			cell.Name = "Read back";	// as an upload or Load Defaults changes the settings
+			view.RefreshData();
+			Assert.Equal("Read back", name.Text);
 		}
 
 		[Fact]
@@ -74,6 +78,11 @@ namespace VirtuiConfiguration.Forms.Tests
 			Field<ListBox>(view, "lstSectionType").SelectedItem = D(SectionTypes.Circular);
 			Assert.Equal(SectionTypes.Circular, Settings.ScaleSettings[1].SectionType);
 			Assert.Equal(SectionTypes.Paired, Settings.ScaleSettings[0].SectionType);
+
+			Settings.ScaleSettings[1].AssignedCells.Add(5);
+			view.RefreshData();
+			Assert.Equal(new[] { "Cell #3", "Cell #5" }, assigned.Items.Cast<ListViewItem>().Select(i => i.Text));
+			Assert.DoesNotContain("Cell #5", availableCells());
 		}
 
 		[Fact]
@@ -101,6 +110,10 @@ namespace VirtuiConfiguration.Forms.Tests
 				Assert.Equal(Text("InvalidValue"), Error(view, "errorProvider", motionBand));
 				Assert.Equal(5, scale.MotionBand);
 			}
+
+			scale.MotionBand = 8;
+			view.RefreshData();
+			Assert.Equal("8", motionBand.Text);
 		}
 
 		[Fact]
@@ -126,6 +139,10 @@ namespace VirtuiConfiguration.Forms.Tests
 			Assert.Equal(Text("EnterAValidHysteresisValue"), Error(view, "errorProvider", hysteresis));
 			Assert.Equal(300f, setpoint.Value);
 			Assert.Equal(2f, setpoint.Hysteresis);
+
+			setpoint.Value = 42f;
+			view.RefreshData();
+			Assert.Equal("42", value.Text);
 		}
 
 		[Fact]
@@ -148,6 +165,10 @@ namespace VirtuiConfiguration.Forms.Tests
 			Assert.Equal(DigitalIOPoints.Zero, Settings.DigitalIOSettings.GetIOType(2));
 			Assert.Equal(DigitalIOSources.Scale3, Settings.DigitalIOSettings.GetIOScaleSource(2));
 			Assert.Equal(DigitalIOPoints.Off, Settings.DigitalIOSettings.GetIOType(0));
+
+			Settings.DigitalIOSettings.SetIOType(2, DigitalIOPoints.Units);
+			view.RefreshData();
+			Assert.Equal(D(DigitalIOPoints.Units), function.Text);
 		}
 
 		[Fact]
@@ -171,6 +192,10 @@ namespace VirtuiConfiguration.Forms.Tests
 			time.Text = "901";
 			Assert.Equal("Please enter a value between 1 and 900.", Error(view, "errorProvider", time));
 			Assert.Equal(120, diagnostics.ZeroReferenceTime);
+
+			diagnostics.ZeroReferenceTime = 300;
+			view.RefreshData();
+			Assert.Equal("300", time.Text);
 		}
 
 		[Fact]
@@ -199,6 +224,10 @@ namespace VirtuiConfiguration.Forms.Tests
 				Assert.Equal(Text("EnterAValueBetween1And253"), Error(view, "errorProvider", address));
 				Assert.Equal(20, slaves.SlaveTwoAddress);
 			}
+
+			slaves.SlaveOneID = "Z9";
+			view.RefreshData();
+			Assert.Equal("Z9", Field<TextBox>(view, "slaveOneID").Text);
 		}
 	}
 }
