@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Security.Principal;
 using System.Windows.Forms;
@@ -183,7 +184,7 @@ namespace VirtuiConfiguration.Forms.Tests
 					}
 					// A dialog nobody answers would hang the test: close it after a while.
 					if (DateTime.UtcNow - started > TimeSpan.FromSeconds(30))
-						foreach (Form form in Application.OpenForms) if (form.Modal) form.Close();
+						foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray()) form.Close();
 				};
 				timer.Start();
 				action();
