@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace VirtuiService.Tests
+{
+    public sealed class MonitorTests
+    {
+        /// <summary>
+        /// A cell below zero makes the box report an underloaded cell (diagnostic letter U); the
+        /// calibration date in the settings is past. Each gives one notification through the
+        /// file agent (the calibration check first runs a minute after start).
+        /// </summary>
+        [Fact]
+        public void DiagnosticAndCalibrationDue_AreNotifiedOnceThroughTheFileAgent()
+        {
+            using (var run = new ServiceRun("LC1.LOAD=10 LC2.LOAD=-5"))
+            {
+                Func<string> log = () => File.Exists(run.NotificationFile) ? File.ReadAllText(run.NotificationFile) : "";
+
+                Assert.True(ServiceRun.Eventually(() => log().Contains("iQube2 Diagnostic Event Detected"), TimeSpan.FromSeconds(30)), log());
+                Assert.Contains("New State: Underloaded Cell", log());
+
+                Assert.True(ServiceRun.Eventually(() => log().Contains("calibration due"), TimeSpan.FromSeconds(90)), log());
+                Assert.Equal(1, log().Split(new[] { "iQube2 Diagnostic Event Detected" }, StringSplitOptions.None).Length - 1);
+            }
+        }
+
+        [Fact]
+        public void ScaleLink_ComesBackAfterTheBoxRestarts()
+        {
+            using (var run = new ServiceRun("LC1.LOAD=10", watchdogMs: 3000))
+            {
+                Assert.True(ServiceRun.Eventually(() => run.Command("SC1.XG") == "10.0 kg", TimeSpan.FromSeconds(10)));
+
+                run.RestartBox(TimeSpan.FromSeconds(2));
+                run.Box("LC1.LOAD=33");
+                Assert.True(ServiceRun.Eventually(() => run.Command("SC1.XG") == "33.0 kg", TimeSpan.FromSeconds(30)));
+            }
+        }
+    }
+}
