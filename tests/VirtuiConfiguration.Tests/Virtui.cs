@@ -3,14 +3,12 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Windows.Forms;
 using System.Xml.Linq;
 using Castle.Core;
 using Castle.Windsor;
 using Castle.Windsor.Configuration.Interpreters;
 using EVTADOR.Security;
 using EVTADOR.VIRTUi;
-using EVTADOR.Windows.Forms.Security;
 using Xunit;
 
 // Tests share process-wide state (App.AuditTrail, XDG_CONFIG_HOME, the users.xml folder): one at a time.
@@ -37,7 +35,6 @@ namespace VirtuiConfiguration.Tests
 
 			Container = new WindsorContainer(new XmlInterpreter(castleFile));
 			Container.AddComponentWithLifestyle<ISecurityManager, SecurityManager>(LifestyleType.Singleton);
-			Container.AddComponentWithLifestyle<ILogonForm, AnsweringLogonForm>(LifestyleType.Transient);
 			Container.AddComponentWithLifestyle<XMLLogon, XMLLogon>(LifestyleType.Singleton);
 			Container.AddComponentWithLifestyle<XMLLogonUserManager, XMLLogonUserManager>(LifestyleType.Singleton);
 		}
@@ -57,18 +54,6 @@ namespace VirtuiConfiguration.Tests
 			Container.Dispose();
 			try { Directory.Delete(Dir, true); } catch (IOException) { }
 		}
-	}
-
-	/// <summary>The logon dialog, answered by the test.</summary>
-	public class AnsweringLogonForm : ILogonForm
-	{
-		public static string Answer_UserName;
-		public static string Answer_Password;
-
-		public string ResourceDescription { set { } }
-		public string UserName { get { return Answer_UserName; } }
-		public string Password { get { return Answer_Password; } }
-		public DialogResult ShowDialog(IWin32Window owner) { return DialogResult.OK; }
 	}
 
 	/// <summary>The iQube stand-in on a free port.</summary>
