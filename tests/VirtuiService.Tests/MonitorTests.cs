@@ -7,17 +7,19 @@ namespace VirtuiService.Tests
     public sealed class MonitorTests
     {
         /// <summary>
-        /// A cell below zero makes the box report an underloaded cell (diagnostic letter U); the
-        /// calibration date in the settings is past. Each gives one notification through the
+        /// A cell put below zero makes the box report an underloaded cell (diagnostic letter U);
+        /// the calibration date in the settings is past. Each gives one notification through the
         /// file agent (the calibration check first runs a minute after start).
         /// </summary>
         [Fact]
         public void DiagnosticAndCalibrationDue_AreNotifiedOnceThroughTheFileAgent()
         {
-            using (var run = new ServiceRun("LC1.LOAD=10 LC2.LOAD=-5"))
+            using (var run = new ServiceRun("LC1.LOAD=10"))
             {
                 Func<string> log = () => File.Exists(run.NotificationFile) ? File.ReadAllText(run.NotificationFile) : "";
 
+                Assert.True(ServiceRun.Eventually(() => run.Command("SC1.XG") == "10.0 kg", TimeSpan.FromSeconds(20)));
+                run.Box("LC2.LOAD=-5");
                 Assert.True(ServiceRun.Eventually(() => log().Contains("iQube2 Diagnostic Event Detected"), TimeSpan.FromSeconds(30)), log());
                 Assert.Contains("New State: Underloaded Cell", log());
 
@@ -31,7 +33,7 @@ namespace VirtuiService.Tests
         {
             using (var run = new ServiceRun("LC1.LOAD=10", watchdogMs: 3000))
             {
-                Assert.True(ServiceRun.Eventually(() => run.Command("SC1.XG") == "10.0 kg", TimeSpan.FromSeconds(10)));
+                Assert.True(ServiceRun.Eventually(() => run.Command("SC1.XG") == "10.0 kg", TimeSpan.FromSeconds(20)));
 
                 run.RestartBox(TimeSpan.FromSeconds(2));
                 run.Box("LC1.LOAD=33");

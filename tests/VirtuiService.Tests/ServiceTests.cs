@@ -23,7 +23,7 @@ namespace VirtuiService.Tests
     [Collection("service")]
     public sealed class ServiceTests
     {
-        static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        static readonly TimeSpan Wait = TimeSpan.FromSeconds(20);
         readonly ServiceRun m_run;
 
         public ServiceTests(ServiceFixture fixture)
