@@ -29,6 +29,18 @@ namespace VirtuiService.Tests
         }
 
         [Fact]
+        public void SerialScaleLink_IdentifiesTheBoxAndWeightsFollowItsLoads()
+        {
+            using (var run = new ServiceRun("LC1.LOAD=10", serialScale: true))
+            {
+                Assert.Equal("IQUBE.SN=000001\r", run.Command("IQUBE.SN"));
+                Assert.True(ServiceRun.Eventually(() => run.Command("SC1.XG") == "10.0 kg", TimeSpan.FromSeconds(20)));
+                run.Box("LC1.LOAD=21.5");
+                Assert.True(ServiceRun.Eventually(() => run.Command("SC1.XG") == "21.5 kg", TimeSpan.FromSeconds(20)));
+            }
+        }
+
+        [Fact]
         public void ScaleLink_ComesBackAfterTheBoxRestarts()
         {
             using (var run = new ServiceRun("LC1.LOAD=10", watchdogMs: 3000))

@@ -35,7 +35,7 @@ namespace VirtuiService.Tests
         AppDomain m_domain;
         ServiceHost m_host;
 
-        public ServiceRun(string boxArguments, bool serialPorts = false, int watchdogMs = 10000)
+        public ServiceRun(string boxArguments, bool serialPorts = false, int watchdogMs = 10000, bool serialScale = false)
         {
             Directory.CreateDirectory(Dir);
             m_boxArguments = boxArguments;
@@ -49,16 +49,21 @@ namespace VirtuiService.Tests
             communications.ScaleCommunicationType = ScaleCommunicationTypes.TCPIP;
             communications.ScaleIpAddress = IPAddress.Loopback;
             communications.ScaleTcpPort = BoxPort;
+            if (serialScale)
+            {
+                communications.ScaleCommunicationType = ScaleCommunicationTypes.RS232;
+                communications.ScalePort = Pty("tcp:127.0.0.1:" + BoxPort) + ":";
+            }
             communications.WindowsPrintDestination = true;
             if (serialPorts)
             {
                 EdpPort = FreePort();
-                communications.EdpPort = Pty(EdpPort) + ":";
+                communications.EdpPort = Pty(Listen(EdpPort)) + ":";
                 communications.EdpTerminator = EndOfLineTerminators.CR;
                 communications.EdpStreamScale = 1;
                 communications.StreamFormat = StreamFormats.GalbeTro;
                 PrinterPort = FreePort();
-                communications.PrinterPort = Pty(PrinterPort) + ":";
+                communications.PrinterPort = Pty(Listen(PrinterPort)) + ":";
                 communications.PrinterTerminator = EndOfLineTerminators.CRLF;
                 communications.PrinterPrintDestination = true;
             }
@@ -88,6 +93,15 @@ namespace VirtuiService.Tests
             m_domain = AppDomain.CreateDomain("VirtuiService", null, setup);
             m_host = (ServiceHost)m_domain.CreateInstanceAndUnwrap(typeof(ServiceHost).Assembly.FullName, typeof(ServiceHost).FullName);
             m_host.Start();
+
+            // A first attempt that fails is made again by the watchdog; the command server starts last.
+            Assert.True(Eventually(() => m_host.IndicatorInitialized && Listening(CommandPort), TimeSpan.FromSeconds(40)), "service did not start");
+        }
+
+        static bool Listening(int port)
+        {
+            try { using (Connect(port)) return true; }
+            catch (SocketException) { return false; }
         }
 
         public int BoxPort { get; private set; }
@@ -147,16 +161,18 @@ namespace VirtuiService.Tests
             return process;
         }
 
+        static string Listen(int tcpPort) { return "tcp-listen:" + tcpPort + ",bind=127.0.0.1,reuseaddr"; }
+
         /// <summary>
-        /// A pty whose far end is a TCP listener on the port. The link is made in the working
-        /// directory under a COM name, as the serial link opens only names starting with COM.
+        /// A pty whose far end is the socat address (a TCP listener or connection). The link is made
+        /// in the working directory under a COM name, as the serial link opens only names starting with COM.
         /// </summary>
-        string Pty(int tcpPort)
+        string Pty(string far)
         {
             var name = "COM" + Guid.NewGuid().ToString("N").Substring(0, 8);
             var link = Path.Combine(Environment.CurrentDirectory, name);
             m_links.Add(link);
-            Start("socat", "pty,raw,echo=0,link=" + link + " tcp-listen:" + tcpPort + ",bind=127.0.0.1,reuseaddr");
+            Start("socat", "pty,raw,echo=0,link=" + link + " " + far);
             var deadline = DateTime.UtcNow.AddSeconds(10);
             while (!File.Exists(link) && DateTime.UtcNow < deadline) Thread.Sleep(20);
             Assert.True(File.Exists(link), "socat made no pty");
