@@ -14,7 +14,8 @@ namespace VirtuiConfiguration.App.Tests
 	/// <summary>
 	/// Test driver: starts VirtuiConfiguration as Main does after its signature check (new App()) and, once the
 	/// main window shows, works it as a user would through its menu, tree and buttons, printing what it sees.
-	/// "open-close" only opens and closes the window; "commands" runs every step below. The second argument is
+	/// "open-close" only opens and closes the window; "commands" runs every step below; "run" leaves the window to
+	/// a person (a start by hand behind the signature check). The second argument is
 	/// the config file the App reads (VirtuiConfiguration's own, with the settings file moved by the test).
 	/// </summary>
 	public static class AppDriver
@@ -49,11 +50,13 @@ namespace VirtuiConfiguration.App.Tests
 				s_steps.Enqueue(() => ((IButtonControl)Field<Button>(View, "calibrateButton")).PerformClick());
 				s_steps.Enqueue(() => Click("Cell Monitor"));
 			}
-			s_steps.Enqueue(() => Window.Close());
-
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += OnTick;
-			timer.Start();
+			if ((string)AppDomain.CurrentDomain.GetData("steps") != "run")
+			{
+				s_steps.Enqueue(() => Window.Close());
+				Timer timer = new Timer { Interval = 100 };
+				timer.Tick += OnTick;
+				timer.Start();
+			}
 			Console.WriteLine("starting");
 			new EVTADOR.VIRTUi.App();
 		}
