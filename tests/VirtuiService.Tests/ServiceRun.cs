@@ -66,6 +66,7 @@ namespace VirtuiService.Tests
                 communications.PrinterPort = Pty(Listen(PrinterPort)) + ":";
                 communications.PrinterTerminator = EndOfLineTerminators.CRLF;
                 communications.PrinterPrintDestination = true;
+                communications.PrinterStreamScale = 1;
             }
             communications.Save();
 

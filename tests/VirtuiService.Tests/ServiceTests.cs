@@ -195,19 +195,19 @@ namespace VirtuiService.Tests
         }
 
         [Fact]
-        public void PrinterPort_PrintsTicketsUnlessOverloaded()
+        public void PrinterPort_StreamsFramesAndPrintsTicketsUnlessOverloaded()
         {
             using (var printer = ServiceRun.Connect(m_run.PrinterPort))
             {
+                Assert.Matches("\x02.{8}KG.\r\n", ServiceRun.ReadUntil(printer, text => text.Contains("KG"), Wait));
+
                 Assert.Equal("OK", m_run.Command("KPRINT"));
-                string ticket = ServiceRun.ReadUntilQuiet(printer, TimeSpan.FromMilliseconds(500));
-                Assert.Contains(" kg", ticket);
-                Assert.Contains("\r\n", ticket);
+                Assert.Matches("Scale 1\r\nGross +-?[0-9.]+ kg\r\n", ServiceRun.ReadUntil(printer, text => text.Contains("No. "), Wait));
 
                 m_run.Box("LC3.LOAD=5000");
                 Assert.True(ServiceRun.Eventually(() => m_run.Command("SC1.S").Contains("O"), Wait));
                 m_run.Command("KPRINT");
-                Assert.Equal("", ServiceRun.ReadUntil(printer, text => text.Length > 0, TimeSpan.FromSeconds(2)));
+                Assert.DoesNotContain("Gross", ServiceRun.ReadUntil(printer, text => false, TimeSpan.FromSeconds(2)));
                 m_run.Box("LC3.LOAD=0");
             }
         }
