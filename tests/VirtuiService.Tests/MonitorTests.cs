@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using Xunit;
 
@@ -25,6 +26,19 @@ namespace VirtuiService.Tests
 
                 Assert.True(ServiceRun.Eventually(() => log().Contains("calibration due"), TimeSpan.FromSeconds(90)), log());
                 Assert.Equal(1, log().Split(new[] { "iQube2 Diagnostic Event Detected" }, StringSplitOptions.None).Length - 1);
+            }
+        }
+
+        [Fact]
+        public void MonoService_StartsTheServiceAndStopsItOnTerm()
+        {
+            using (var run = new ServiceRun("LC1.LOAD=10", monoService: true))
+            {
+                Assert.True(ServiceRun.Eventually(() => run.Command("SC1.XG") == "10.0 kg", TimeSpan.FromSeconds(20)));
+
+                using (var kill = Process.Start("kill", "-TERM " + run.ServicePid)) kill.WaitForExit();
+                Assert.True(ServiceRun.Eventually(() => !ServiceRun.Running(run.ServicePid), TimeSpan.FromSeconds(20)), "service still running");
+                Assert.False(ServiceRun.Listening(run.CommandPort));
             }
         }
 

@@ -35,7 +35,7 @@ namespace VirtuiService.Tests
         AppDomain m_domain;
         ServiceHost m_host;
 
-        public ServiceRun(string boxArguments, bool serialPorts = false, int watchdogMs = 10000, bool serialScale = false)
+        public ServiceRun(string boxArguments, bool serialPorts = false, int watchdogMs = 10000, bool serialScale = false, bool monoService = false)
         {
             Directory.CreateDirectory(Dir);
             m_boxArguments = boxArguments;
@@ -87,6 +87,23 @@ namespace VirtuiService.Tests
             Component(config, "RemoteServer.RemoteServer").Element("parameters").Element("portNumber").Value = RemotePort.ToString();
             config.Descendants("setting").Single(s => (string)s.Attribute("name") == "WatchdogTimerMS").Element("value").Value = watchdogMs.ToString();
             config.Descendants("appender").Single().Element("file").Attribute("value").Value = Path.Combine(Dir, "VirtuiService.log");
+            if (monoService)
+            {
+                // The service as installed: its folder (a copy of the build output) with this config
+                // beside the exe, run by mono-service, which reads VirtuiService.exe.config.
+                string folder = Path.Combine(Dir, "service");
+                Copy(AppDomain.CurrentDomain.BaseDirectory, folder);
+                config.Save(Path.Combine(folder, "VirtuiService.exe.config"));
+                string lockFile = Path.Combine(Dir, "virtui.lock");
+                using (var monoServiceProcess = Process.Start(new ProcessStartInfo("mono-service",
+                    "-l:" + lockFile + " -d:" + folder + " " + Path.Combine(folder, "VirtuiService.exe")) { UseShellExecute = false }))
+                    Assert.True(monoServiceProcess.WaitForExit(20000), "mono-service did not detach");
+                Assert.True(Eventually(() => File.Exists(lockFile) && File.ReadAllText(lockFile).Trim().Length > 0, TimeSpan.FromSeconds(10)), "no lock file");
+                ServicePid = int.Parse(File.ReadAllText(lockFile).Trim());
+                Assert.True(Eventually(() => Listening(CommandPort), TimeSpan.FromSeconds(40)), "service did not start");
+                return;
+            }
+
             string configFile = Path.Combine(Dir, "VirtuiService.exe.config");
             config.Save(configFile);
 
@@ -99,7 +116,19 @@ namespace VirtuiService.Tests
             Assert.True(Eventually(() => m_host.IndicatorInitialized && Listening(CommandPort), TimeSpan.FromSeconds(40)), "service did not start");
         }
 
-        static bool Listening(int port)
+        /// <summary>The process mono-service runs the service in (0 when App runs in an AppDomain).</summary>
+        public int ServicePid { get; private set; }
+
+        public static bool Running(int pid) { return Directory.Exists("/proc/" + pid); }
+
+        static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (var file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            foreach (var folder in Directory.GetDirectories(from)) Copy(folder, Path.Combine(to, Path.GetFileName(folder)));
+        }
+
+        public static bool Listening(int port)
         {
             try { using (Connect(port)) return true; }
             catch (SocketException) { return false; }
@@ -282,6 +311,7 @@ namespace VirtuiService.Tests
         {
             try { if (m_host != null) m_host.Stop(); } catch (Exception) { }
             try { if (m_domain != null) AppDomain.Unload(m_domain); } catch (Exception) { }
+            if (ServicePid != 0 && Running(ServicePid)) Process.GetProcessById(ServicePid).Kill();
             foreach (var process in m_processes)
             {
                 try { if (!process.HasExited) process.Kill(); process.WaitForExit(5000); } catch (InvalidOperationException) { }
