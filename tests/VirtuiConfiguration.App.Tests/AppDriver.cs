@@ -89,6 +89,7 @@ namespace VirtuiConfiguration.App.Tests
 			{
 				Window.Tag = "reported";
 				Say("main window: " + Window.Text + "; " + Field<ToolStripStatusLabel>(Window, "linkStatus").Text);
+				Say("service stopped: " + EVTADOR.VIRTUi.App.ServiceStoppedSuccessfully);
 			}
 			// A step that opens a modal dialog runs outside this tick: Mono does not raise a timer's Tick again
 			// while its handler is still running, and the tick must go on answering the dialog.

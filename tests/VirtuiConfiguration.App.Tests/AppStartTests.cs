@@ -19,8 +19,8 @@ using Xunit;
 namespace VirtuiConfiguration.App.Tests
 {
 	/// <summary>
-	/// VirtuiConfiguration from its start: new App() in the driver process, with the AuditTrailService under
-	/// mono-service, the iQube stand-in, and a listener on VirtuiService's command port.
+	/// VirtuiConfiguration from its start: new App() in the driver process, with the AuditTrailService and
+	/// VirtuiService under mono-service and the iQube stand-in.
 	/// </summary>
 	public sealed class AppStartTests : IDisposable
 	{
@@ -48,20 +48,12 @@ namespace VirtuiConfiguration.App.Tests
 			link.ScaleTcpPort = boxPort;
 			link.Save();
 			StartAuditTrailService();
-			List<string> serviceCommands = new List<string>();
-			TcpListener service = new TcpListener(IPAddress.Loopback, 20355);
-			service.Start();
-			new Thread(() => AnswerServiceCommands(service, serviceCommands)) { IsBackground = true }.Start();
+			StringBuilder feed = new StringBuilder();
+			int remotePort = StartVirtuiService();
+			TcpClient remote = new TcpClient("127.0.0.1", remotePort);
+			new Thread(() => Follow(remote.GetStream(), feed)) { IsBackground = true }.Start();
 
-			string output;
-			try
-			{
-				output = RunApp("commands", 0);
-			}
-			finally
-			{
-				service.Stop();
-			}
+			string output = RunApp("commands", 0);
 
 			Said(output, "main window: Virtui Configuration; iQube connected");
 			Assert.DoesNotContain("WARNING", output);
@@ -76,10 +68,13 @@ namespace VirtuiConfiguration.App.Tests
 			Said(output, "CalibrationWizard \"");
 			Said(output, "dialog: CellMonitorForm");
 			Assert.DoesNotContain("(disabled)", output);
-			lock (serviceCommands)
+			// VirtuiService gave up its link while the tool ran and took it up again when it closed.
+			Said(output, "service stopped: True");
+			for (DateTime until = DateTime.UtcNow.AddSeconds(30); !Fed(feed).Contains("SCALE_COMM_STARTED") && DateTime.UtcNow < until; Thread.Sleep(100))
 			{
-				Assert.Equal(new[] { "STOPCOMM", "STARTCOMM" }, serviceCommands.ToArray());
 			}
+			Assert.Matches("SCALE_COMM_STOPPED\r(.|\n)*SCALE_COMM_STARTED\r", Fed(feed));
+			remote.Close();
 		}
 
 		[Fact]
@@ -174,28 +169,84 @@ namespace VirtuiConfiguration.App.Tests
 			}
 		}
 
-		private static void AnswerServiceCommands(TcpListener service, List<string> commands)
+		/// <summary>
+		/// VirtuiService under mono-service from a copy of its build, on the tool's settings file, its command
+		/// server at 20355 where the tool looks for it; returns its remote UI port.
+		/// </summary>
+		private int StartVirtuiService()
+		{
+			string build = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", "..", "007_EVTADORVIRTUi", "bin", "Debug"));
+			string folder = Path.Combine(m_dir, "service");
+			Directory.CreateDirectory(folder);
+			foreach (string file in Directory.GetFiles(build))
+			{
+				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+			}
+			XDocument config = XDocument.Load(Path.Combine(build, "VirtuiService.exe.config"));
+			config.Descendants("settingsFile").Single().Value = SettingsFile;
+			int remotePort = FreePort();
+			config.Descendants("component").Single(c => ((string)c.Attribute("type")).StartsWith("EVTADOR.VIRTUi.Net.HttpServer.HttpServer,"))
+				.Element("parameters").Element("portNumber").Value = FreePort().ToString();
+			config.Descendants("component").Single(c => ((string)c.Attribute("type")).StartsWith("EVTADOR.VIRTUi.Net.RemoteServer.RemoteServer,"))
+				.Element("parameters").Element("portNumber").Value = remotePort.ToString();
+			config.Save(Path.Combine(folder, "VirtuiService.exe.config"));
+
+			Process service = Start("mono-service", "--no-daemon -l:" + Path.Combine(m_dir, "VirtuiService.lock") + " -d:" + folder + " \"" + Path.Combine(folder, "VirtuiService.exe") + "\"", folder);
+			new Thread(() => service.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
+			// The command server starts last; the remote UI server is not probed, a probe would hold one of its slots.
+			for (DateTime until = DateTime.UtcNow.AddSeconds(60); !Listening(20355); Thread.Sleep(200))
+			{
+				Assert.True(DateTime.UtcNow < until && !service.HasExited, "VirtuiService did not start");
+			}
+			return remotePort;
+		}
+
+		private static int FreePort()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
+		}
+
+		private static bool Listening(int port)
 		{
 			try
 			{
-				while (true)
+				using (new TcpClient("127.0.0.1", port))
 				{
-					using (TcpClient client = service.AcceptTcpClient())
-					{
-						NetworkStream stream = client.GetStream();
-						byte[] buffer = new byte[256];
-						int read = stream.Read(buffer, 0, buffer.Length);
-						lock (commands)
-						{
-							commands.Add(Encoding.ASCII.GetString(buffer, 0, read).Trim());
-						}
-						stream.Write(Encoding.ASCII.GetBytes("OK\r"), 0, 3);
-					}
+					return true;
 				}
 			}
 			catch (SocketException)
 			{
+				return false;
 			}
+		}
+
+		private static void Follow(NetworkStream stream, StringBuilder feed)
+		{
+			byte[] buffer = new byte[4096];
+			int read;
+			try
+			{
+				while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
+				{
+					lock (feed) feed.Append(Encoding.ASCII.GetString(buffer, 0, read));
+				}
+			}
+			catch (IOException)
+			{
+			}
+			catch (ObjectDisposedException)
+			{
+			}
+		}
+
+		private static string Fed(StringBuilder feed)
+		{
+			lock (feed) return feed.ToString();
 		}
 
 		private Process Start(string file, string arguments, string workingDirectory)
