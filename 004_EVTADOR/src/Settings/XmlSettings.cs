@@ -42,6 +42,8 @@ namespace EVTADOR.Settings
 			OpenXmlFile();
 		}
 
+		// One store serves every settings object on every thread: a refresh, read or write runs alone.
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		private void OpenXmlFile() {
 			try {
 				XmlTextReader r = new XmlTextReader(XmlFilename);
@@ -62,6 +64,7 @@ namespace EVTADOR.Settings
 		}
 		#endregion
 
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		private string RetrieveSetting(string sectionName, string keyName) 
 		{
 			string result = NOTFOUND;
@@ -79,6 +82,7 @@ namespace EVTADOR.Settings
 		}
 
 
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		private void StoreSetting(string sectionName, string keyName, string setting) {
 
 			// Make sure we can get a document element...
