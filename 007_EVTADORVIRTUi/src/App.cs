@@ -380,19 +380,4 @@ namespace EVTADOR.VIRTUi
 			}
 		}
 	}
-
-	/// <summary>
-	/// Event args for the Calibration Due event.
-	/// </summary>
-	public class CalibrationDueEventArgs : EventArgs
-	{
-		private DateTime m_nextCalibrationDate;
-
-		/// <summary>
-		/// Initializes a new instance of the <see cref="CalibrationDueEventArgs" /> class.
-		/// </summary>
-		public CalibrationDueEventArgs( DateTime nextCalibrationDate ) { m_nextCalibrationDate = nextCalibrationDate; }
-
-		public DateTime NextCalibrationDate { get { return m_nextCalibrationDate; } }
-	}
 }
