@@ -48,7 +48,11 @@ namespace VirtuiConfiguration.App.Tests
 				s_steps.Enqueue(() => Click("Get Configuration"));
 				s_steps.Enqueue(() => Say("scale name shown: " + Field<TextBox>(View, "txtPlatformName").Text));
 				s_steps.Enqueue(() => ((IButtonControl)Field<Button>(View, "calibrateButton")).PerformClick());
-				s_steps.Enqueue(() => Click("Cell Monitor"));
+				foreach (string command in new[] { "Cell Monitor", "Diagnostics Monitor", "Cell Emulation", "Communications...",
+					"Error Notification...", "Next Calibration...", "Users...", "Permissions...", "Audit Trail...", "Export Settings..." })
+				{
+					s_steps.Enqueue(() => Click(command));
+				}
 			}
 			if ((string)AppDomain.CurrentDomain.GetData("steps") != "run")
 			{

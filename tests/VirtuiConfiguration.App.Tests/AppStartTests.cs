@@ -66,7 +66,12 @@ namespace VirtuiConfiguration.App.Tests
 			Said(output, "scale name shown: FROMBOX");
 			// The calibrate button opens the wizard of the scale's calibration type, as read back from the box.
 			Said(output, "CalibrationWizard \"");
-			Said(output, "dialog: CellMonitorForm");
+			foreach (string dialog in new[] { "CellMonitorForm", "DiagnosticMonitorForm", "CellEmulationForm", "CommunicationsSettingsForm",
+				"ErrorNotificationConfigurationForm", "NextCalibrationConfigurationForm", "GenericXMLUserManagerForm", "PermissionsManagerForm",
+				"AuditTrailViewerForm", "DialogForm \"Save As\"" })
+			{
+				Said(output, "dialog: " + dialog);
+			}
 			Assert.DoesNotContain("(disabled)", output);
 			// VirtuiService gave up its link while the tool ran and took it up again when it closed.
 			Said(output, "service stopped: True");
