@@ -83,7 +83,7 @@ namespace AuditTrailService
 				//Both the client and the server must be able to use serialized reference types
 				BinaryServerFormatterSinkProvider binaryServerFormatterSinkProvider =
 					new BinaryServerFormatterSinkProvider();
-				binaryServerFormatterSinkProvider.TypeFilterLevel = TypeFilterLevel.Full;
+				binaryServerFormatterSinkProvider.TypeFilterLevel = TypeFilterLevel.Low;
 
 				IDictionary properties = new Hashtable();
 				properties["portName"]  = "server";
