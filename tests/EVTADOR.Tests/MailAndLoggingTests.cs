@@ -73,6 +73,12 @@ namespace EVTADOR.Tests
 
 			Assert.Equal("Z=E4hler =3D 5=0D=0A", encoded);
 			Assert.Equal("Z\u00e4hler = 5\r\n", QuotedPrintableCodec.Decode(encoded));
+
+			// A long body is cut into lines of at most 76 characters by soft line breaks.
+			string body = new string('x', 70) + "=\u00e4" + new string('y', 40);
+			string lines = QuotedPrintableCodec.Encode(body);
+			Assert.All(lines.Split(new[] { "\r\n" }, StringSplitOptions.None), line => Assert.InRange(line.Length, 1, 76));
+			Assert.Equal(body, QuotedPrintableCodec.Decode(lines));
 		}
 
 		[Fact]

@@ -15,9 +15,21 @@ namespace EVTADOR.Net.Mail
 		{
 			StringBuilder sb = new StringBuilder();
 
+			int lineLength = 0;
+
 			for( int i = 0; i < chars.Length; ++i ) 
 			{
-				if( chars[i] < 32 || chars[i]== 61 || chars[i] > 126 ) 
+				bool escape = chars[i] < 32 || chars[i]== 61 || chars[i] > 126;
+				int tokenLength = escape ? 3 : 1;
+				// Insert a soft line break so that no encoded line exceeds 76 chars
+				if( lineLength + tokenLength > 75 ) 
+				{
+					sb.Append("=\r\n");
+					lineLength = 0;
+				}
+				lineLength += tokenLength;
+
+				if( escape ) 
 				{
 					sb.Append("=");
 					sb.Append( chars[i].ToString("X2") );
@@ -38,6 +50,25 @@ namespace EVTADOR.Net.Mail
 			{
 				if (chars[i] == 61) // =
 				{
+					// Trailing soft line break
+					if (i + 1 == chars.Length)
+						break;
+					// Soft line break (CRLF or LF)
+					if (chars[i+1] == 10)
+					{
+						i+=1;
+						continue;
+					}
+					if (i + 2 < chars.Length && chars[i+1] == 13 && chars[i+2] == 10)
+					{
+						i+=2;
+						continue;
+					}
+					if (i + 2 >= chars.Length)
+					{
+						sb.Append( '=' );
+						continue;
+					}
 					// Get the next 2 bytes and convert from hex to int
 					int value = Convert.ToInt32(Convert.ToChar(chars[i+1]).ToString() + Convert.ToChar(chars[i+2]).ToString(),16);
 					sb.Append( Convert.ToChar( value ) );
