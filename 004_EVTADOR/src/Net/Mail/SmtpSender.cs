@@ -41,11 +41,40 @@ namespace EVTADOR.Net.Mail
 
 			// Receive all data
 			// 从缓存读取数据
-			byte[] buffer = new byte[socket.Available];
-			// Reads only what is buffered now, so a reply split across packets may be partly left
-			// for the next read.
-			socket.Receive(buffer, 0, buffer.Length, SocketFlags.None);
-			return buffer;
+			MemoryStream received = new MemoryStream();
+			do
+			{
+				byte[] buffer = new byte[socket.Available];
+				// Keeps reading until the last line of a multi-line reply has arrived, or the
+				// server stays silent for about three seconds.
+				int count = socket.Receive(buffer, 0, buffer.Length, SocketFlags.None);
+				received.Write(buffer, 0, count);
+				attempt = 0;
+				while (!IsCompleteReply(received) && socket.Available == 0 && attempt < 30)
+				{
+					Thread.Sleep(100);
+					attempt++;
+				}
+			}
+			while (!IsCompleteReply(received) && socket.Available > 0);
+			return received.ToArray();
+		}
+
+		/// <summary>
+		/// True when the data ends with a whole final reply line.
+		/// </summary>
+		private static bool IsCompleteReply(MemoryStream received)
+		{
+			string text = Encoding.ASCII.GetString(received.ToArray());
+			if (!text.EndsWith("\r\n", StringComparison.Ordinal))
+			{
+				return false;
+			}
+			int end = text.Length - 2;
+			int found = end > 0 ? text.LastIndexOf("\r\n", end - 1, StringComparison.Ordinal) : -1;
+			int lineStart = found < 0 ? 0 : found + 2;
+			string lastLine = text.Substring(lineStart, end - lineStart);
+			return lastLine.Length < 4 || lastLine[3] != '-';
 		}
 	
 		/// <summary>
