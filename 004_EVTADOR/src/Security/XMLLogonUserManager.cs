@@ -49,10 +49,10 @@ namespace EVTADOR.Security
 
             XmlDocument doc = new XmlDocument();
 
-            // load up the xml only if the file exists
+            // load up the xml only if the file exists or a URL is given
             try
             {
-                if (File.Exists(m_userFileURL))
+                if (File.Exists(m_userFileURL) || Uri.IsWellFormedUriString(m_userFileURL, UriKind.Absolute))
                     doc.Load( m_userFileURL);
             }
             catch (FileNotFoundException)
@@ -75,6 +75,17 @@ namespace EVTADOR.Security
             if (m_cacheDocument)
                 m_cachedDocument = doc;
             return doc;
+        }
+
+        private static string XPathLiteral(string value)
+        {
+            if (value == null)
+                value = String.Empty;
+            if (value.IndexOf('\'') < 0)
+                return "'" + value + "'";
+            if (value.IndexOf('"') < 0)
+                return "\"" + value + "\"";
+            return "concat('" + value.Replace("'", "',\"'\",'") + "')";
         }
 
         /// <summary>
@@ -103,7 +114,7 @@ namespace EVTADOR.Security
             if (String.Compare( userName,"Administrator", false, CultureInfo.InvariantCulture ) ==0 )
                 throw new InvalidOperationException( "Can't delete the Administrator account." );
 
-            XmlNode user = document.SelectSingleNode("//permissions/users/user[@name='" + userName + "']" );
+            XmlNode user = document.SelectSingleNode("//permissions/users/user[@name=" + XPathLiteral(userName) + "]" );
             if (user == null)
                 throw new ArgumentOutOfRangeException("User not found.");
             document.SelectSingleNode("//permissions/users") .RemoveChild( user );
@@ -118,7 +129,7 @@ namespace EVTADOR.Security
         {
             XmlDocument document = GetLoadedXmlDocument();
 
-            XmlNode user = document.SelectSingleNode("//permissions/users/user[@name='" + userName + "']" );
+            XmlNode user = document.SelectSingleNode("//permissions/users/user[@name=" + XPathLiteral(userName) + "]" );
             if (user == null)
                 throw new ArgumentOutOfRangeException("User not found.");
             user.Attributes["password"].InnerText = XMLLogon.Hash( newPassword );
@@ -133,7 +144,7 @@ namespace EVTADOR.Security
         public void UpdateUser(string userName, string[] newRoles)
         {
             XmlDocument document = GetLoadedXmlDocument();
-            XmlNode user = document.SelectSingleNode("//permissions/users/user[@name='" + userName + "']" );
+            XmlNode user = document.SelectSingleNode("//permissions/users/user[@name=" + XPathLiteral(userName) + "]" );
             if (user == null)
                 throw new ArgumentOutOfRangeException("User not found.");
             user.Attributes["roles"].InnerText = String.Join(",", newRoles);
@@ -147,7 +158,7 @@ namespace EVTADOR.Security
         {
             XmlDocument document = GetLoadedXmlDocument();
 
-            string searchQuery = "//permissions/resources/resource[@id='" + resourceID + "']";
+            string searchQuery = "//permissions/resources/resource[@id=" + XPathLiteral(resourceID) + "]";
             XmlNode node = document.SelectSingleNode( searchQuery );
             if (node == null)
                 throw new ArgumentOutOfRangeException("Resource ID not found.");
@@ -158,7 +169,7 @@ namespace EVTADOR.Security
         {
             XmlDocument document = GetLoadedXmlDocument();
 
-            string searchQuery = "//permissions/resources/resource[@id='" + resourceID + "']";
+            string searchQuery = "//permissions/resources/resource[@id=" + XPathLiteral(resourceID) + "]";
             XmlNode node = document.SelectSingleNode( searchQuery );
             if (node == null)
                 throw new ArgumentOutOfRangeException("Resource ID not found.");
@@ -215,7 +226,7 @@ namespace EVTADOR.Security
 
             XmlDocument document = GetLoadedXmlDocument();
 
-            string searchQuery = "//permissions/resources/resource[@id='" + resourceID + "']";
+            string searchQuery = "//permissions/resources/resource[@id=" + XPathLiteral(resourceID) + "]";
             XmlElement node = document.SelectSingleNode( searchQuery ) as XmlElement;
             if (node == null)
                 throw new ArgumentOutOfRangeException("Resource ID not found.");
