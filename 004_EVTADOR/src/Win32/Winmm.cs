@@ -44,6 +44,16 @@ namespace EVTADOR.Win32
 		/// </summary>
 		private const uint SND_MEMORY = 0x0004;
 
+		/// <summary>
+		/// Keeps the wave data of the sound currently playing pinned in memory
+		/// </summary>
+		private static GCHandle soundHandle;
+
+		/// <summary>
+		/// Guards soundHandle
+		/// </summary>
+		private static readonly object soundLock = new object();
+
 		#endregion //PlaySound Constants
 
 
@@ -88,7 +98,16 @@ namespace EVTADOR.Win32
 		/// <param name="soundBytes">byte[] array of wav sample</param>
 		public static void PlayWav(byte[] soundBytes)
 		{
-            PlaySound(soundBytes, System.IntPtr.Zero, SND_ASYNC | SND_MEMORY);
+			lock (soundLock)
+			{
+				GCHandle previous = soundHandle;
+				soundHandle = GCHandle.Alloc(soundBytes, GCHandleType.Pinned);
+				PlaySound(soundBytes, System.IntPtr.Zero, SND_ASYNC | SND_MEMORY);
+				if (previous.IsAllocated)
+				{
+					previous.Free();
+				}
+			}
 		}
 
 		/// <summary>
