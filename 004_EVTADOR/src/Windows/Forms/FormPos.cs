@@ -59,10 +59,10 @@ namespace EVTADOR.Windows.Forms
 
 			int	parentWidth  = Screen.PrimaryScreen.WorkingArea.Width;
 			int	parentHeight = Screen.PrimaryScreen.WorkingArea.Height;
-			// The width and height passed here are half the working area. A form that is not
-			// already that size therefore ends up off-centre. For example, on a 1920x1040 area
-			// with a 400x300 form, it is placed at (760,370) and resized to 960x520.
-			m_form.SetDesktopBounds( parentWidth / 2 - m_form.Width / 2, parentHeight / 2 - m_form.Height / 2, parentWidth / 2, parentHeight / 2 );
+			// The width and height passed here are half the working area, and the top-left is
+			// computed from that new size. For example, on a 1920x1040 area the form is placed
+			// at (480,260) and resized to 960x520.
+			m_form.SetDesktopBounds( ( parentWidth - parentWidth / 2 ) / 2, ( parentHeight - parentHeight / 2 ) / 2, parentWidth / 2, parentHeight / 2 );
 		}
 
 		/// <summary>
@@ -103,9 +103,9 @@ namespace EVTADOR.Windows.Forms
 
 			int	parentWidth  = Screen.PrimaryScreen.WorkingArea.Width;
 			int	parentHeight = Screen.PrimaryScreen.WorkingArea.Height;
-			// The same rule applies as in the instance version: the position is computed from the
-			// current size, and the form is then resized to half the working area.
-			form.SetDesktopBounds( parentWidth / 2 - form.Width / 2, parentHeight / 2 - form.Height / 2, parentWidth / 2, parentHeight / 2 );
+			// The same rule applies as in the instance version: the form is resized to half the
+			// working area, and the position is computed from that new size.
+			form.SetDesktopBounds( ( parentWidth - parentWidth / 2 ) / 2, ( parentHeight - parentHeight / 2 ) / 2, parentWidth / 2, parentHeight / 2 );
 		}
 
 		/// <summary>
