@@ -44,7 +44,7 @@ namespace EVTADOR.Windows.Forms.Navigation
 			{
 				// The node must already belong to a TreeView. A missing or empty image list gives
 				// null.
-				if (this.TreeView.ImageList != null && this.TreeView.ImageList.Images.Count > 0)
+				if (this.TreeView.ImageList != null && this.TreeView.ImageList.Images.Count > 0 && this.ImageIndex >= 0)
 				{
 					return this.TreeView.ImageList.Images[this.ImageIndex ];	
 				}
