@@ -523,12 +523,14 @@ namespace EVTADOR.Windows.Forms.Security
 		{
 			System.Xml.XmlDocument xd = new System.Xml.XmlDocument();
 			
-			xd.Load(m_userFile);
+			// A file that does not exist yet has no users; adding one creates it.
+			if(System.IO.File.Exists(m_userFile))
+				xd.Load(m_userFile);
 
 			System.Xml.XmlNodeList nodes = xd.SelectNodes("//user");
 			
-			// When the file has no users the old tree is left as it was, so users from a
-			// previously loaded file stay visible.
+			// When the file has no users the tree is reset to an empty root and the details
+			// list is cleared.
 			if((nodes != null) && (nodes.Count > 0))
 			{
 				userTree.BeginUpdate();
@@ -573,6 +575,10 @@ namespace EVTADOR.Windows.Forms.Security
 			}
 			else
 			{
+				userTree.Nodes.Clear();
+				userTree.Nodes.Add(new TreeNode("Users", 0 ,0));
+				userDetails.Items.Clear();
+
 				// No Users, notify
 				sbStatusBar.Text += " (No Users Found)";
 			}
@@ -825,7 +831,7 @@ namespace EVTADOR.Windows.Forms.Security
 			if(openFileDialog.ShowDialog(this) == DialogResult.OK)
 			{
 				// The dialog does not require the file to exist, but LoadUsers loads it at once,
-				// so a name that does not exist yet will throw there.
+				// and a name that does not exist yet shows no users until one is added.
 				m_userFile = openFileDialog.FileName;
 				// The status bar is replaced here, so the "(No Users Found)" suffix from an
 				// earlier load is dropped before loading again.
