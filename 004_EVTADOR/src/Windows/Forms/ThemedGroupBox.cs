@@ -161,10 +161,9 @@ namespace EVTADOR.Windows.Forms
 
 		private StringFormat GetStringFormat ()
 		{
-			// GenericDefault is a shared instance, but OnPaint changes its Trimming, Alignment and
-			// FormatFlags. Those changes reach every other user of GenericDefault, and the
-			// right-to-left flag is never cleared once set.
-			return StringFormat.GenericDefault; 
+			// GenericDefault is a shared instance, and OnPaint changes Trimming, Alignment and
+			// FormatFlags, so a copy is returned that only this paint uses.
+			return (StringFormat) StringFormat.GenericDefault.Clone (); 
 		}
 
 	}
