@@ -39,9 +39,10 @@ namespace EVTADOR.Windows.Forms
 		{
 			if (XPThemeManager.IsAppThemed)
 			{
-				// With a theme active, only the background is drawn and base.OnPaint is skipped,
-				// so Paint event handlers do not run.
+				// With a theme active, the background is drawn first,
+				// then Paint event handlers run through base.OnPaint.
 				OnPaintBackground (pe);
+				base.OnPaint (pe);
 			}
 			else
 			{
