@@ -60,9 +60,10 @@ namespace EVTADOR.Windows.Forms
 				base.OnPaint ( pe );
 				return;
 			}
-			// Under visual styles the content paint just repeats the background paint, so the
-			// Paint event is not raised here.
+			// Under visual styles the background paint is repeated before the Paint event is
+			// raised.
 			OnPaintBackground ( pe );
+			base.OnPaint ( pe );
 		}
 	}
 }
