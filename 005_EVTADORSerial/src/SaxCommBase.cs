@@ -154,7 +154,11 @@ namespace EVTADOR.Serial
 				while (this.m_receiveQueue.Count > 0)
 				{
 					outgoing = this.m_receiveQueue.Dequeue();
-					OnReceivedPacket((PacketDataEventArgs)outgoing);
+					ReceivedPacketEventHandler handler = ReceivedPacket;
+					if (handler != null)
+					{
+						handler(this, (PacketDataEventArgs)outgoing);
+					}
 				}
 			}
 		}
@@ -448,7 +452,9 @@ namespace EVTADOR.Serial
 			}
 			catch
 			{
-				throw;
+				// Background send errors are not rethrown, as no caller waits
+				// on this pool thread to receive them.
+				return;
 			}
 		}
 

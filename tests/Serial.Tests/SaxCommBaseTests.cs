@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Text;
 using CommStudio.Connections;
@@ -28,6 +29,14 @@ namespace Serial.Tests
 				DataBits = dataBits;
 				if (endTokens.Length > 0)
 					SetEndTokens(endTokens);
+				ReceivedPacket += (sender, e) => Packets.Add(Encoding.ASCII.GetString(e.PacketData));
+			}
+
+			public Link(string port, ISynchronizeInvoke synchronizingObject)
+				: base(false, synchronizingObject)
+			{
+				Port = port;
+				BaudRate = 9600;
 				ReceivedPacket += (sender, e) => Packets.Add(Encoding.ASCII.GetString(e.PacketData));
 			}
 
@@ -114,6 +123,33 @@ namespace Serial.Tests
 				Assert.True(link.Open());
 				peer.Write("OK\r");
 				Assert.Equal("OK\r", link.Next());
+			}
+		}
+
+		/// <summary>
+		/// Runs what it is handed on the calling thread, as a control does on its own thread.
+		/// </summary>
+		private sealed class CallingThread : ISynchronizeInvoke
+		{
+			public bool InvokeRequired { get { return false; } }
+			public IAsyncResult BeginInvoke(Delegate method, object[] args) { method.DynamicInvoke(args); return null; }
+			public object EndInvoke(IAsyncResult result) { return null; }
+			public object Invoke(Delegate method, object[] args) { return method.DynamicInvoke(args); }
+		}
+
+		[Fact]
+		public void WithASynchronizingObject_EachPacketIsRaisedOnce()
+		{
+			using (SocatPair pair = new SocatPair())
+			using (Link link = new Link(pair.PortName, new CallingThread()))
+			using (var peer = pair.OpenPeer())
+			{
+				Assert.True(link.Open());
+
+				peer.Write("OK\r");
+				Assert.Equal("OK\r", link.Next());
+				peer.Write("??\r");
+				Assert.Equal("??\r", link.Next());
 			}
 		}
 
