@@ -95,11 +95,16 @@ namespace EVTADOR.VIRTUi
 
             // Blocks until the main form closes, so everything below runs only at shutdown.
             // Application.Run returning does not end the process by itself.
-            Application.Run(m_container.Resolve<MainForm>());
-
-            // Cleanup runs on the normal exit path only; an exception thrown by Application.Run
-            // skips it and goes to the handler in Main.
-            Cleanup();
+            try
+            {
+                Application.Run(m_container.Resolve<MainForm>());
+            }
+            finally
+            {
+                // Cleanup runs on every exit path; an exception thrown by Application.Run
+                // still goes to the handler in Main afterwards.
+                Cleanup();
+            }
             // Exiting here means the constructor never returns to Main normally.
             Environment.Exit(0);
         }
