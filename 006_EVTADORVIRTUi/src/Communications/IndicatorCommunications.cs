@@ -39,10 +39,9 @@ namespace EVTADOR.VIRTUi.Communications
 	    protected int Delay(int milliseconds)
 	    {
 	        int thisTick = NativeMethods.timeGetTime();
-            int finalTick = thisTick + milliseconds;
-            int runawayTime = 0;
+            int runawayTime = thisTick;
             int counter = 0;
-            while (runawayTime < finalTick)
+            while (unchecked(runawayTime - thisTick) < milliseconds)
             {
                 if (counter % 25 == 0)
                 {
@@ -52,7 +51,7 @@ namespace EVTADOR.VIRTUi.Communications
                 counter++;
                 runawayTime = NativeMethods.timeGetTime();
             }
-            return runawayTime - thisTick;
+            return unchecked(runawayTime - thisTick);
 	    }
 
         public event ReceivingEventHandler Receiving;
