@@ -175,7 +175,8 @@ namespace EVTADOR.VIRTUi.Communications
 					}
 				}
 			}
-			while((retData.Length == 0 && receiveEcho) || 
+			while((retData.Length == 0 && receiveEcho && 
+				 receiveProcessor.ReceiveProcessStatus == ReceiveProcessStatus.Success) || 
 				 (receiveProcessor.ReceiveProcessStatus == 
 				 ReceiveProcessStatus.Incomplete));
 
@@ -476,7 +477,7 @@ namespace EVTADOR.VIRTUi.Communications
 		{
 			get
 			{
-				if (m_commPort != null)
+				if (IsOpen)
 				{
 					// Input already buffered is dropped, then any byte arriving during the next
 					// 100 ms means the indicator is sending without being asked.
