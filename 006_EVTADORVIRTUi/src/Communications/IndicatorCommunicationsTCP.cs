@@ -175,17 +175,16 @@ namespace EVTADOR.VIRTUi.Communications
 
             do
             {
-                // Unlike the serial version, pending input is not discarded before sending and no
-                // receive status is checked. Each read's result is logged and used whatever its
-                // outcome.
+                // Unlike the serial version, pending input is not discarded before sending. Each
+                // read's result is logged and used whatever its outcome.
                 receiveProcessor.Receive(buffer, data);
                 string rawData = buffer.ToString();
                 WriteCommLog(rawData, false);
                 if (removeEcho)
                 {
                     // An echo-only reply means the answer has not arrived yet, so the loop reads
-                    // again. It stops on the first reply with text left after stripping, or on an
-                    // empty read before any echo was seen.
+                    // again. It stops on the first reply with text left after stripping, or on a
+                    // read that does not end in success.
                     string strippedData = StripEcho(command, rawData);
                     if (strippedData.Length == 0 &&
                         rawData.Length > 0)
@@ -201,7 +200,8 @@ namespace EVTADOR.VIRTUi.Communications
                     break;
                 }
             }
-            while (retData.Length == 0 && receiveEcho);
+            while (retData.Length == 0 && receiveEcho &&
+                receiveProcessor.ReceiveProcessStatus == ReceiveProcessStatus.Success);
 
             return retData;
         }
