@@ -27,10 +27,9 @@ namespace EVTADOR.VIRTUi.Communications
         protected int Delay(int milliseconds)
         {
             int thisTick = NativeMethods.timeGetTime();
-            int finalTick = thisTick + milliseconds;
-            int runawayTime = 0;
+            int runawayTime = thisTick;
             int counter = 0;
-            while (runawayTime < finalTick)
+            while (unchecked(runawayTime - thisTick) < milliseconds)
             {
                 if (counter % 25 == 0)
                 {
@@ -41,7 +40,7 @@ namespace EVTADOR.VIRTUi.Communications
                 runawayTime = NativeMethods.timeGetTime();
             }
 
-            return runawayTime - thisTick;
+            return unchecked(runawayTime - thisTick);
         }
 
         protected void OnReceiving(ReceivingEventArgs e)
