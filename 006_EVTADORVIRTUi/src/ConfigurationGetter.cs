@@ -701,10 +701,8 @@ namespace EVTADOR.VIRTUi
         }
 
         /// <summary>
-        /// Sets the type and scale source for digital I/O points 1 to 4. These lookups have no
-        /// try/catch, so an unmatched value thrown by FindEnumValue aborts this method and the
-        /// remaining groups in ReadAndUpdateSettings. The exception then propagates out of
-        /// GetFromiQube.
+        /// Sets the type and scale source for digital I/O points 1 to 4. A value that
+        /// FindEnumValue cannot map is ignored and the previous setting is kept.
         /// </summary>
         private void ReadAndUpdateDigitalIOSettings(Dictionary<string, string> config)
         {
@@ -722,12 +720,26 @@ namespace EVTADOR.VIRTUi
                     string key = string.Format("DIGIO{0}", i + 1);
                     if (config.ContainsKey(key))
                     {
-                        m_settingsManager.DigitalIOSettings.SetIOType(i, (DigitalIOPoints)EdpEnumAttribute.FindEnumValue(config[key], typeof(DigitalIOPoints)));
+                        try
+                        {
+                            m_settingsManager.DigitalIOSettings.SetIOType(i, (DigitalIOPoints)EdpEnumAttribute.FindEnumValue(config[key], typeof(DigitalIOPoints)));
+                        }
+                        catch (Exception)
+                        {
+                            // ignore exception and use default
+                        }
                     }
                     key = string.Format("DIGIO{0}.SCALE", i + 1);
                     if (config.ContainsKey(key))
                     {
-                        m_settingsManager.DigitalIOSettings.SetIOScaleSource(i, (DigitalIOSources)EdpEnumAttribute.FindEnumValue(config[key], typeof(DigitalIOSources)));
+                        try
+                        {
+                            m_settingsManager.DigitalIOSettings.SetIOScaleSource(i, (DigitalIOSources)EdpEnumAttribute.FindEnumValue(config[key], typeof(DigitalIOSources)));
+                        }
+                        catch (Exception)
+                        {
+                            // ignore exception and use default
+                        }
                     }
                 }
             }
