@@ -267,30 +267,30 @@ namespace EVTADOR.VIRTUi
 					shellPortName = "COM1";
 				}
 
-				// Each command here overwrites retValue without checking it, so a failure only
-				// counts if it comes from the last command sent.
+				// Each command here is sent only while every earlier command has succeeded, so
+				// the first failure is kept.
 				retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.BAUD={1}", shellPortName, m_settingsManager.iQubeCommunications.BaudRate)));
-				retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.ADDRESS={1}", shellPortName, m_settingsManager.iQubeCommunications.Address)));
-				retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.BITS={1}", shellPortName, m_settingsManager.iQubeCommunications.ParityBits.FromMember())));
-				retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.CHECK=OFF", shellPortName)));
-				retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.ECHO={1}", shellPortName, m_settingsManager.iQubeCommunications.Echo.FromMember())));
-				retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.EOLDLY={1}", shellPortName, m_settingsManager.iQubeCommunications.EndOfLineDelay)));
+				retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.ADDRESS={1}", shellPortName, m_settingsManager.iQubeCommunications.Address)));
+				retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.BITS={1}", shellPortName, m_settingsManager.iQubeCommunications.ParityBits.FromMember())));
+				retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.CHECK=OFF", shellPortName)));
+				retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.ECHO={1}", shellPortName, m_settingsManager.iQubeCommunications.Echo.FromMember())));
+				retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.EOLDLY={1}", shellPortName, m_settingsManager.iQubeCommunications.EndOfLineDelay)));
 
                 // Must turn checksum off.
-                retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.STRM.CHECK=OFF", shellPortName)));
+                retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.STRM.CHECK=OFF", shellPortName)));
 
-				retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.STRM.PREF={1}", shellPortName, m_settingsManager.iQubeCommunications.Prefix)));
-				retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.STRM.POST={1}", shellPortName, m_settingsManager.iQubeCommunications.Postfix)));
-				retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.SBITS={1}", shellPortName, m_settingsManager.iQubeCommunications.StopBits.FromMember())));
-				retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.TERMIN={1}", shellPortName, m_settingsManager.iQubeCommunications.Terminator.FromMember())));
+				retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.STRM.PREF={1}", shellPortName, m_settingsManager.iQubeCommunications.Prefix)));
+				retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.STRM.POST={1}", shellPortName, m_settingsManager.iQubeCommunications.Postfix)));
+				retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.SBITS={1}", shellPortName, m_settingsManager.iQubeCommunications.StopBits.FromMember())));
+				retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.TERMIN={1}", shellPortName, m_settingsManager.iQubeCommunications.Terminator.FromMember())));
 				// FMT4 holds the stream format the user chose. The loop below points each scale's
 				// stream output at it.
-				retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("FMT4={0}", m_settingsManager.iQubeCommunications.StreamFormat)));
+				retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("FMT4={0}", m_settingsManager.iQubeCommunications.StreamFormat)));
 
 				// Set each scale to use transmit format 4.
 				for (int i = 0; i < 4; i++)
 				{
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.SFMT=FMT4", i + 1)));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.SFMT=FMT4", i + 1)));
 					if (false == retValue)
 					{
 						break;
@@ -301,17 +301,17 @@ namespace EVTADOR.VIRTUi
 				// to both COM2 and COM3.
 				if (0 == string.Compare(shellPortName, "COM2", ignoreCase: true))
 				{
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.BAUD={1}", "COM3", m_settingsManager.iQubeCommunications.BaudRate)));
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.ADDRESS={1}", "COM3", m_settingsManager.iQubeCommunications.Address)));
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.BITS={1}", "COM3", m_settingsManager.iQubeCommunications.ParityBits.FromMember())));
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.CHECK=OFF", "COM3")));
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.ECHO={1}", "COM3", m_settingsManager.iQubeCommunications.Echo.FromMember())));
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.EOLDLY={1}", "COM3", m_settingsManager.iQubeCommunications.EndOfLineDelay)));
-                    retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.STRM.CHECK=OFF", "COM3")));
-                    retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.STRM.PREF={1}", "COM3", m_settingsManager.iQubeCommunications.Prefix)));
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.STRM.POST={1}", "COM3", m_settingsManager.iQubeCommunications.Postfix)));
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.SBITS={1}", "COM3", m_settingsManager.iQubeCommunications.StopBits.FromMember())));
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.TERMIN={1}", "COM3", m_settingsManager.iQubeCommunications.Terminator.FromMember())));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.BAUD={1}", "COM3", m_settingsManager.iQubeCommunications.BaudRate)));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.ADDRESS={1}", "COM3", m_settingsManager.iQubeCommunications.Address)));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.BITS={1}", "COM3", m_settingsManager.iQubeCommunications.ParityBits.FromMember())));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.CHECK=OFF", "COM3")));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.ECHO={1}", "COM3", m_settingsManager.iQubeCommunications.Echo.FromMember())));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.EOLDLY={1}", "COM3", m_settingsManager.iQubeCommunications.EndOfLineDelay)));
+                    retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.STRM.CHECK=OFF", "COM3")));
+                    retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.STRM.PREF={1}", "COM3", m_settingsManager.iQubeCommunications.Prefix)));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.STRM.POST={1}", "COM3", m_settingsManager.iQubeCommunications.Postfix)));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.SBITS={1}", "COM3", m_settingsManager.iQubeCommunications.StopBits.FromMember())));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("{0}.TERMIN={1}", "COM3", m_settingsManager.iQubeCommunications.Terminator.FromMember())));
 
 					// At least one scale must be enabled for streaming.
 					for (int i = 0; i < 4; i++)
@@ -321,7 +321,7 @@ namespace EVTADOR.VIRTUi
 						// this loop.
 						if (m_settingsManager.ScaleSettings[i].EnableStreaming)
 						{
-							retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.STREAM=COM2&3", i + 1)));
+							retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.STREAM=COM2&3", i + 1)));
 							if (false == retValue)
 							{
 								break;
@@ -336,7 +336,7 @@ namespace EVTADOR.VIRTUi
 					{
 						if (m_settingsManager.ScaleSettings[i].EnableStreaming)
 						{
-							retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.STREAM=COM1", i + 1)));
+							retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.STREAM=COM1", i + 1)));
 							if (false == retValue)
 							{
 								break;
@@ -519,20 +519,20 @@ namespace EVTADOR.VIRTUi
 				bool retValue = true;
 
 				// FMT3 is the fixed print format that every scale's PFMT points at below. It is
-				// sent first, so a failure here is overwritten by the loop result.
+				// sent first, and a failure here is kept as the result.
 				retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand("FMT3=<SC><POL><W7.><T7.><UNIT><G/N><S><D>"));
 
 				// Streaming is switched off on every scale before the formats are assigned.
 				// SendCommunications switches it back on later, for enabled scales only.
 				for (int i = 0; i < 4; i++)
 				{
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.STREAM=OFF", i + 1)));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.STREAM=OFF", i + 1)));
 					if (false == retValue)
 					{
 						break;
 					}
 
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.PFMT=FMT3", i + 1)));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.PFMT=FMT3", i + 1)));
 					if (false == retValue)
 					{
 						break;
@@ -543,13 +543,13 @@ namespace EVTADOR.VIRTUi
 				// not the scale loop above.
 				for (int i = 0; i < 3; i++)
 				{
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("COM{0}.P.POST=3", i + 1)));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("COM{0}.P.POST=3", i + 1)));
 					if (false == retValue)
 					{
 						break;
 					}
 
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("COM{0}.P.PREF=2", i + 1)));
+					retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("COM{0}.P.PREF=2", i + 1)));
 					if (false == retValue)
 					{
 						break;
