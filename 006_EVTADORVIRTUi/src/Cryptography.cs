@@ -102,7 +102,7 @@ namespace EVTADOR.VIRTUi
 			}
 			try
 			{
-				return ConvertByteArrayToString(m_hashAlg.ComputeHash(new UnicodeEncoding().GetBytes(value)));
+				lock (m_hashAlg) { return ConvertByteArrayToString(m_hashAlg.ComputeHash(new UnicodeEncoding().GetBytes(value))); }
 			}
 			finally
 			{
