@@ -38,6 +38,16 @@ namespace VirtuiConfiguration.Tests
 			Assert.Equal(number + 2, new TicketSettings(new XmlSettings("Virtui", m_virtui.SettingsFile)).ConsecutiveNumber);
 		}
 
+		[Fact]
+		public void Weights_OfAReadingWithNoTare_CountTheTareAsZero()
+		{
+			var gross = new WeightSnapshot { DisplayWeight = "12.5", WeighMode = WeighMode.Gross };
+			var net = new WeightSnapshot { DisplayWeight = "-12.5", WeighMode = WeighMode.Net };
+
+			Assert.Equal(12.5m, gross.NetWeight);
+			Assert.Equal(-12.5m, net.GrossWeight);
+		}
+
 		[Theory]
 		[InlineData(RegulatoryModes.None, YesNo.No, YesNo.Yes)]
 		[InlineData(RegulatoryModes.NTEP, YesNo.No, YesNo.No)]

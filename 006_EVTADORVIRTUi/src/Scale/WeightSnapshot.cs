@@ -109,9 +109,9 @@ namespace EVTADOR.VIRTUi.Scale {
 				if (WeighMode == WeighMode.Gross) {
 					return Weight;
 				}
-				// If either string fails to parse, its value is decimal.MinValue, so the sum is a
-				// large negative number or overflows rather than signalling an error.
-				return Weight + TareWeight;
+				// If the display weight fails to parse, its value is decimal.MinValue; a missing or
+				// unparseable tare counts as zero.
+				return Weight + (TareWeight == decimal.MinValue ? 0m : TareWeight);
 			}
 		}
 		public string iQubeDiagnosticStreamableUnitsString {
@@ -178,7 +178,7 @@ namespace EVTADOR.VIRTUi.Scale {
 		public decimal NetWeight {
 			get {
 				if (WeighMode == WeighMode.Gross) {
-					return Weight - TareWeight;
+					return Weight - (TareWeight == decimal.MinValue ? 0m : TareWeight);
 				}
 				return Weight;
 			}
