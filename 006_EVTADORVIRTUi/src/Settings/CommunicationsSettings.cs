@@ -1216,7 +1216,7 @@ namespace EVTADOR.VIRTUi.Settings
       {
         using (TimedLock.Lock(SettingsLock))
         {
-          return true;
+          return m_iqubeStream;
         }
       }
       set
