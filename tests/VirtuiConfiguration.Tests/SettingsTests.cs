@@ -47,6 +47,10 @@ namespace VirtuiConfiguration.Tests
 			var reloaded = new SettingsManager(new XmlSettings("Virtui", m_virtui.SettingsFile), m_virtui.Resolve<ISecurityManager>());
 			AssertValues(reloaded, 4321, 5000, 12.5f);
 			Assert.False(reloaded.IsDirty);
+
+			// A diagnostic threshold alone marks the settings for saving.
+			reloaded.Diagnostics[0].ZeroReferenceThreshold = 20.0;
+			Assert.True(reloaded.IsDirty);
 		}
 
 		[Fact]

@@ -681,6 +681,7 @@ namespace EVTADOR.VIRTUi.Settings
 						}
 
 						m_zeroReferenceThreshold = value;
+						m_isDirty = true;
 					}
 				}
 			}
