@@ -114,15 +114,24 @@ namespace EVTADOR.VIRTUi.UI.Calibration
 				bool success;
 				using (new CursorChanger(Cursors.WaitCursor, this))
 				{
-					string command = String.Format(CultureInfo.CurrentCulture, "SC{0}.CALSPAN\r", m_selectedScaleIndex + 1);
+					string command = String.Format(CultureInfo.InvariantCulture, "SC{0}.WVAL={1}\r", m_selectedScaleIndex + 1, m_testWeightAmount);
 					success = m_communications.SendImmediateCommand(command);
-					if (success)
+					if (!success)
 					{
-						SetStatusMessage(Resources.SpanCalibrationComplete);
+						SetStatusMessage(Resources.SpanCalibrationErrorWVAL);
 					}
 					else
 					{
-						SetStatusMessage(Resources.SpanCalibrationErrorCALSPAN);
+						command = String.Format(CultureInfo.CurrentCulture, "SC{0}.CALSPAN\r", m_selectedScaleIndex + 1);
+						success = m_communications.SendImmediateCommand(command);
+						if (success)
+						{
+							SetStatusMessage(Resources.SpanCalibrationComplete);
+						}
+						else
+						{
+							SetStatusMessage(Resources.SpanCalibrationErrorCALSPAN);
+						}
 					}
 				}
 
@@ -235,13 +244,13 @@ namespace EVTADOR.VIRTUi.UI.Calibration
 			{
 				bool success = true;
 
-				// The test weight is sent only with row 1, because rows are enabled strictly in
+				// Among the rows, the test weight is sent only with row 1, because rows are enabled strictly in
 				// order. If WVAL fails, CAL1 is not sent and row 1 stays enabled, so pressing
 				// again retries both commands.
 				if (e.ControlIndex == 1)
 				{
 					// If this is the first cell, we need to set the test weight amount before calibrating the first cell.			
-					string command = String.Format(CultureInfo.CurrentCulture, "SC{0}.WVAL={1}\r", m_selectedScaleIndex + 1, m_testWeightAmount);
+					string command = String.Format(CultureInfo.InvariantCulture, "SC{0}.WVAL={1}\r", m_selectedScaleIndex + 1, m_testWeightAmount);
 					success = m_communications.SendImmediateCommand(command);
 					if (!success)
 					{
@@ -337,8 +346,8 @@ namespace EVTADOR.VIRTUi.UI.Calibration
 			{
 				// Accepts 1 to 8 characters, parsed with the current culture, and the value must
 				// be above zero. "12345.67" passes, while "123456.78" (9 characters), "0" and "-5"
-				// are rejected. The stored float is later formatted with the same culture in the
-				// WVAL command.
+				// are rejected. The stored float is later formatted with the invariant culture in
+				// the WVAL command.
 				if ((testWeightAmount.Text.Length > 0) && (testWeightAmount.Text.Length < 9))
 				{
 					float temp = 0f;
