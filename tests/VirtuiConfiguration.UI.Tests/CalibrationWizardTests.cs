@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using EVTADOR.VIRTUi.Settings;
 using EVTADOR.VIRTUi.UI.Calibration;
@@ -116,6 +118,28 @@ namespace VirtuiConfiguration.UI.Tests
             Assert.Equal("SC1.WVAL=100", m_rig.Ask("SC1.WVAL"));
             Next(form, 6);
             AssertFinished(form, "Multi-point calibration completed successfully.");
+        }
+
+        [Fact]
+        public void SingleCellWizard_SpanOnlyInACommaDecimalCulture_SendsTheWeightWithAPoint()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var form = m_rig.Show(new FactoryCalibrationWizard(m_rig.CalibrationSettings, m_rig.Security, m_rig.Link, 1));
+                Rig.Field<RadioButton>(form, "spanOnlyCalibrationButton").Checked = true;
+                Next(form, 1);
+                Rig.Field<TextBox>(form, "testWeightAmount").Text = "100,5";
+                Next(form, 3);
+                m_rig.Load(25);
+                Rig.Click(Rig.Field<Button>(form, "calibrateSpanButton"));
+                Assert.Equal("SC1.WVAL=100.5", m_rig.Ask("SC1.WVAL"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -130,10 +130,10 @@ namespace EVTADOR.VIRTUi.UI.Calibration {
                 using (new CursorChanger(Cursors.WaitCursor, this)) {
                     // The test weight goes to the indicator first. WSPAN is sent only if WVAL was
                     // accepted, so the span is always taken against the value entered on the
-                    // weight page. With no format provider, the float is written in the current
-                    // culture, the same culture used to parse it. For scale 1 and 25.5, this sends
+                    // weight page. The float is written in the invariant culture, so the decimal
+                    // separator is always '.'. For scale 1 and 25.5, this sends
                     // "SC1.WVAL=25.5\r".
-                    var command = string.Format("SC{0}.WVAL={1}\r", m_selectedScaleIndex + 1, m_testWeightAmount);
+                    var command = string.Format(CultureInfo.InvariantCulture, "SC{0}.WVAL={1}\r", m_selectedScaleIndex + 1, m_testWeightAmount);
                     result = m_communications.SendImmediateCommand(command);
                     if (result) {
                         // Sent only after the indicator has accepted the test weight value.
@@ -265,7 +265,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration {
             if (m_logger.IsInfoEnabled) m_logger.Info("Entering calibrationTypePage_ValidatePage");
 
             try {
-                e.CancelAction = !standardCalibrationButton.Checked && !linearCalibrationButton.Checked;
+                e.CancelAction = !standardCalibrationButton.Checked && !linearCalibrationButton.Checked && !spanOnlyCalibrationButton.Checked;
             }
             finally {
                 if (m_logger.IsInfoEnabled) m_logger.Info("Exiting calibrationTypePage_ValidatePage");
