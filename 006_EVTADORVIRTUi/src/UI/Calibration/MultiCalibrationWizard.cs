@@ -147,9 +147,9 @@ namespace EVTADOR.VIRTUi.UI.Calibration
                 {
                     // WSPAN is sent only after WVAL succeeds, so the span always uses the weight
                     // just entered. For example, scale 2 with 500 sends "SC2.WVAL=500\r" and then
-                    // "SC2.WSPAN\r". The float is formatted with the current culture, the same
-                    // culture used to parse it.
-                    var cmd = string.Format("SC{0}.WVAL={1}\r", (m_selectedScaleIndex + 1), m_testWeightAmount);
+                    // "SC2.WSPAN\r". The float is formatted with the invariant culture, so the
+                    // decimal separator is always a period.
+                    var cmd = string.Format(System.Globalization.CultureInfo.InvariantCulture, "SC{0}.WVAL={1}\r", (m_selectedScaleIndex + 1), m_testWeightAmount);
                     rc = m_communications.SendImmediateCommand(cmd);
                     if (rc)
                     {
@@ -351,7 +351,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
                         {
                             // V sets the applied weight for the point and C captures it. C is sent
                             // only if V succeeded.
-                            var strRemoteCommand = string.Format("SC{0}.WLIN.V1={1}\r", m_selectedScaleIndex + 1, factoryCalibrationControl.Weight);
+                            var strRemoteCommand = string.Format(System.Globalization.CultureInfo.InvariantCulture, "SC{0}.WLIN.V1={1}\r", m_selectedScaleIndex + 1, factoryCalibrationControl.Weight);
                             rc = m_communications.SendImmediateCommand(strRemoteCommand);
                             strRemoteCommand = string.Format("SC{0}.WLIN.C1\r", m_selectedScaleIndex + 1);
                             rc = rc && m_communications.SendImmediateCommand(strRemoteCommand);
@@ -364,7 +364,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
 
                         if (factoryCalibrationControl == factoryCalibrationControl3)
                         {
-                            var strRemoteCommand = string.Format("SC{0}.WLIN.V2={1}\r", m_selectedScaleIndex + 1, factoryCalibrationControl.Weight);
+                            var strRemoteCommand = string.Format(System.Globalization.CultureInfo.InvariantCulture, "SC{0}.WLIN.V2={1}\r", m_selectedScaleIndex + 1, factoryCalibrationControl.Weight);
                             rc = m_communications.SendImmediateCommand(strRemoteCommand);
                             strRemoteCommand = string.Format("SC{0}.WLIN.C2\r", m_selectedScaleIndex + 1);
                             rc = rc && m_communications.SendImmediateCommand(strRemoteCommand);
@@ -375,7 +375,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
 
                         if (factoryCalibrationControl == factoryCalibrationControl4)
                         {
-                            var strRemoteCommand = string.Format("SC{0}.WLIN.V3={1}\r", m_selectedScaleIndex + 1, factoryCalibrationControl.Weight);
+                            var strRemoteCommand = string.Format(System.Globalization.CultureInfo.InvariantCulture, "SC{0}.WLIN.V3={1}\r", m_selectedScaleIndex + 1, factoryCalibrationControl.Weight);
                             rc = m_communications.SendImmediateCommand(strRemoteCommand);
                             strRemoteCommand = string.Format("SC{0}.WLIN.C3\r", m_selectedScaleIndex + 1);
                             rc = rc && m_communications.SendImmediateCommand(strRemoteCommand);
@@ -386,7 +386,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
 
                         if (factoryCalibrationControl == factoryCalibrationControl5)
                         {
-                            var strRemoteCommand = string.Format("SC{0}.WLIN.V4={1}\r", m_selectedScaleIndex + 1, factoryCalibrationControl.Weight);
+                            var strRemoteCommand = string.Format(System.Globalization.CultureInfo.InvariantCulture, "SC{0}.WLIN.V4={1}\r", m_selectedScaleIndex + 1, factoryCalibrationControl.Weight);
                             rc = m_communications.SendImmediateCommand(strRemoteCommand);
                             strRemoteCommand = string.Format("SC{0}.WLIN.C4\r", m_selectedScaleIndex + 1);
                             rc = rc && m_communications.SendImmediateCommand(strRemoteCommand);
@@ -397,7 +397,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
 
                         if (factoryCalibrationControl == factoryCalibrationControl6)
                         {
-                            var strRemoteCommand = string.Format("SC{0}.WLIN.V5={1}\r", m_selectedScaleIndex + 1, factoryCalibrationControl.Weight);
+                            var strRemoteCommand = string.Format(System.Globalization.CultureInfo.InvariantCulture, "SC{0}.WLIN.V5={1}\r", m_selectedScaleIndex + 1, factoryCalibrationControl.Weight);
                             rc = m_communications.SendImmediateCommand(strRemoteCommand);
                             strRemoteCommand = string.Format("SC{0}.WLIN.C5\r", m_selectedScaleIndex + 1);
                             rc = rc && m_communications.SendImmediateCommand(strRemoteCommand);
