@@ -559,7 +559,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
 				Boolean success = true;
 				if (e.ControlIndex == 1)
 				{
-					String command = String.Format("SC{0}.WVAL={1}\r", m_selectedScaleIndex + 1, m_testWeightAmount);
+					String command = String.Format(CultureInfo.InvariantCulture, "SC{0}.WVAL={1}\r", m_selectedScaleIndex + 1, m_testWeightAmount);
 					success = m_communications.SendImmediateCommand(command);
 					if (!success)
 					{
