@@ -153,7 +153,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
                 using ( new Windows.Forms.CursorChanger( Cursors.WaitCursor, this ) )
                 {
                     // send the weight value command
-                    string commandString = string.Format( "SC{0}.T.WVAL={1}\r", m_selectedScaleIndex + 1, m_testWeightAmount );
+                    string commandString = string.Format( CultureInfo.InvariantCulture, "SC{0}.T.WVAL={1}\r", m_selectedScaleIndex + 1, m_testWeightAmount );
                     success = m_communications.SendImmediateCommand( commandString );
                     if ( success )
                     {
