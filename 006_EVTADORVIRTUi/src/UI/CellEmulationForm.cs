@@ -189,7 +189,7 @@ namespace EVTADOR.VIRTUi.UI
 
 		/// <summary>
 		/// Fills the cell list for the selected scale with NONE first, then the assigned cell
-		/// numbers. The entry whose text exactly matches the stored setting is selected; if none
+		/// numbers. The entry whose text exactly matches the pending choice is selected; if none
 		/// matches, FindStringExact gives -1 and nothing is selected.
 		/// </summary>
 		private void LoadData()
@@ -202,6 +202,8 @@ namespace EVTADOR.VIRTUi.UI
 				simulatedCellList.BeginUpdate();
 				try
 				{
+					SimulatedCell pendingCell = m_simulatedCells[m_selectedScaleIndex];
+
 					// Remove current items
 					simulatedCellList.Items.Clear();
 
@@ -219,8 +221,7 @@ namespace EVTADOR.VIRTUi.UI
 
 					// Select the current simulated cell setting
 					simulatedCellList.SelectedIndex = simulatedCellList.FindStringExact(
-						EdpEnumDescriptionAttribute.FromMember(
-						m_settingsManager.ScaleSettings[m_selectedScaleIndex].SimulatedCell));
+						EdpEnumDescriptionAttribute.FromMember(pendingCell));
 
 				}
 				finally
