@@ -126,6 +126,9 @@ namespace EVTADOR.VIRTUi.UI.Configuration
                     catch (InvalidCastException)
                     {
                     }
+                    catch (OverflowException)
+                    {
+                    }
                     catch (FormatException)
                     {
                     }
