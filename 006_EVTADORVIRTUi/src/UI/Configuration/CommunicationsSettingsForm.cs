@@ -284,13 +284,13 @@ namespace EVTADOR.VIRTUi.UI.Configuration
                 }
                 else
                 {
-                    edpBitsParity.Enabled = true;
-                    edpBaud.Enabled = true;
-                    edpEcho.Enabled = true;
-                    edpTerminator.Enabled = true;
-                    edpEolDelay.Enabled = true;
-                    edpStreamSource.Enabled = true;
-                    edpPrintDest.Enabled = true;
+                    edpBitsParity.Enabled = m_setupSwitch;
+                    edpBaud.Enabled = m_setupSwitch;
+                    edpEcho.Enabled = m_setupSwitch;
+                    edpTerminator.Enabled = m_setupSwitch;
+                    edpEolDelay.Enabled = m_setupSwitch;
+                    edpStreamSource.Enabled = m_setupSwitch;
+                    edpPrintDest.Enabled = m_setupSwitch;
                 }
 
                 // See if we're trying to set up another port to the same as the iQUBE and give out a warning
@@ -849,13 +849,13 @@ namespace EVTADOR.VIRTUi.UI.Configuration
                 }
                 else
                 {
-                    printerBitsParity.Enabled = true;
-                    printerBaud.Enabled = true;
-                    printerEcho.Enabled = true;
-                    printerTerminator.Enabled = true;
-                    printerEolDelay.Enabled = true;
-                    printerStreamSource.Enabled = true;
-                    printerPrintDest.Enabled = true;
+                    printerBitsParity.Enabled = m_setupSwitch;
+                    printerBaud.Enabled = m_setupSwitch;
+                    printerEcho.Enabled = m_setupSwitch;
+                    printerTerminator.Enabled = m_setupSwitch;
+                    printerEolDelay.Enabled = m_setupSwitch;
+                    printerStreamSource.Enabled = m_setupSwitch;
+                    printerPrintDest.Enabled = m_setupSwitch;
                 }
 
                 // See if we're trying to set up another port to the same as the iQUBE and give out a warning
@@ -972,7 +972,7 @@ namespace EVTADOR.VIRTUi.UI.Configuration
                 m_communicationsSettings.EdpPrintDestination = edpPrintDest.Checked;
 
                 // Stores the item text, either "NONE" or a port name ending in ":".
-                m_communicationsSettings.PrinterPort = (string)printerPort.Items[printerPort.SelectedIndex];
+                m_communicationsSettings.PrinterPort = printerPort.Text;
 
                 try
                 {
@@ -1035,9 +1035,15 @@ namespace EVTADOR.VIRTUi.UI.Configuration
                     m_communicationsSettings.ScaleCommunicationType = ScaleCommunicationTypes.FIBER;
                 }
                 // Parsed with the current culture, matching how LoadData formats the value.
-                m_communicationsSettings.ScaleTcpPort =
-                    int.Parse(iqubeTCPPort.Text, CultureInfo.CurrentCulture);
-                m_communicationsSettings.ScaleIpAddress = IPAddress.Parse(iqubeIPAddress.Text);
+                if (iqubeTCPPort.Text.Length > 0)
+                {
+                    m_communicationsSettings.ScaleTcpPort =
+                        int.Parse(iqubeTCPPort.Text, CultureInfo.CurrentCulture);
+                }
+                if (iqubeIPAddress.Text.Length > 0)
+                {
+                    m_communicationsSettings.ScaleIpAddress = IPAddress.Parse(iqubeIPAddress.Text);
+                }
 
                 m_communicationsSettings.Save();
             }
