@@ -1345,8 +1345,8 @@ namespace EVTADOR.VIRTUi.UI.Configuration
             try {
                 if (!m_loading) {
                     float multiplier;
-                    // We need to use InvariantCulture here to match what we are doing in SaveLoadService.
-                    if (float.TryParse(secondaryMultiplier.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out multiplier)) {
+                    // The current culture is used here to match how the text is written to the box.
+                    if (float.TryParse(secondaryMultiplier.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out multiplier)) {
                         try {
                             // The range is enforced by the SecondaryMultiplier setter. A
                             // ValueOutOfRangeException from it only marks the box, and the stored
