@@ -38,6 +38,7 @@ namespace EVTADOR.VIRTUi.UI
                 FormPosManager.GetInstance().RegisterForm(this);
 
                 m_communications = communications;
+                FormClosed += new FormClosedEventHandler(DiagnosticMonitorForm_FormClosed);
 
                 m_terminators = new List<string>();
                 m_terminators.Add("\x000d");
@@ -120,8 +121,24 @@ namespace EVTADOR.VIRTUi.UI
         {
             if (refreshButton.Enabled){
                 refreshButton.Enabled = false;
-                QueryCellStatus();
-                refreshButton.Enabled = true;
+                try
+                {
+                    QueryCellStatus();
+                }
+                finally
+                {
+                    refreshButton.Enabled = true;
+                }
+            }
+        }
+
+        private void DiagnosticMonitorForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (m_refreshTimer != null)
+            {
+                m_refreshTimer.Stop();
+                m_refreshTimer.Dispose();
+                m_refreshTimer = null;
             }
         }
 
@@ -133,8 +150,14 @@ namespace EVTADOR.VIRTUi.UI
                 // Disabling the button during the query also makes timer ticks skip until it is
                 // re-enabled.
                 refreshButton.Enabled = false;
-                QueryCellStatus();
-                refreshButton.Enabled = true;
+                try
+                {
+                    QueryCellStatus();
+                }
+                finally
+                {
+                    refreshButton.Enabled = true;
+                }
             }
             finally{ if (m_logger.IsInfoEnabled) { m_logger.Info("Exiting refreshButton_Click"); } }
             
