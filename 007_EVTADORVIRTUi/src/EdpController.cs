@@ -24,7 +24,7 @@ namespace EVTADOR.VIRTUi
         private readonly ICommunicationsSettings m_settings;
         private readonly IStreamFormatterRepository m_streamFormatter;
         private int m_streamScale;
-        private bool m_streamToggleCommand;
+        private bool m_streamToggleCommand = true;
         private EndOfLineTerminators m_terminator;
         private static readonly ILog m_logger = LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
 
@@ -170,9 +170,9 @@ namespace EVTADOR.VIRTUi
                         {
                             try
                             {
-                                // While the configured stream scale is above zero every reading is
-                                // sent, whatever the Start/Stop stream commands have set.
-                                if ((m_streamScale > 0) || (m_streamToggleCommand == true))
+                                // A reading is sent while the configured stream scale is above zero
+                                // and streaming has not been stopped by the Stop stream command.
+                                if ((m_streamScale > 0) && (m_streamToggleCommand == true))
                                 {
                                     m_communications.Send(m_streamFormatter.GetFormatter().Format(m_scale, m_terminator));
                                 }

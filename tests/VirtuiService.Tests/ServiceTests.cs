@@ -191,6 +191,14 @@ namespace VirtuiService.Tests
 
                 ServiceRun.Send(edp, "SC1.XT\r");
                 Assert.Contains("\r0.0 kg\r", ServiceRun.ReadUntil(edp, text => text.Contains("\r0.0 kg\r"), Wait));
+
+                // Stop stream (EX) holds the frames back until Start stream (SX).
+                ServiceRun.Send(edp, "EX\r");
+                ServiceRun.ReadUntil(edp, text => text.Contains("OK"), Wait);
+                ServiceRun.ReadUntil(edp, text => false, TimeSpan.FromMilliseconds(500));
+                Assert.DoesNotContain("KG", ServiceRun.ReadUntil(edp, text => false, TimeSpan.FromSeconds(2)));
+                ServiceRun.Send(edp, "SX\r");
+                Assert.Contains("KG", ServiceRun.ReadUntil(edp, text => text.Contains("KG"), Wait));
             }
         }
 
