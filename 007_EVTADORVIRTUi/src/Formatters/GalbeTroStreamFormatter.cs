@@ -56,15 +56,15 @@ namespace EVTADOR.VIRTUi.Formatters
                             sb.Append(" ");
                         }
 
-                        // Values of 8 or more characters become "  OVERFL", keeping the field 8
-                        // wide.
+                        // Values of 8 or more characters become " OVERFL" after the sign column,
+                        // keeping the field 8 wide.
                         if (displayWeight.Length < 8)
                         {
                             sb.Append(displayWeight.PadLeft(7, ' '));
                         }
                         else if (displayWeight.Length >= 8)
                         {
-                            sb.Append("  OVERFL");
+                            sb.Append(" OVERFL");
                         }
                     }
                     catch (Exception)
