@@ -56,15 +56,15 @@ namespace EVTADOR.VIRTUi.Formatters
                             sb.Append(" ");
                         }
 
-                        // Seven characters fit after the sign; eight or more become "  OVERFL",
-                        // which is still 8 characters wide.
+                        // Seven characters fit after the sign; eight or more become " OVERFL",
+                        // which is also 7 characters wide.
                         if (displayWeight.Length < 8)
                         {
                             sb.Append(displayWeight.PadLeft(7, ' '));
                         }
                         else if (displayWeight.Length >= 8)
                         {
-                            sb.Append("  OVERFL");
+                            sb.Append(" OVERFL");
                         }
 
                         // Tare gets no sign column, so sign plus weight plus tare is 8 + 7 = 15
@@ -77,7 +77,7 @@ namespace EVTADOR.VIRTUi.Formatters
                         }
                         else if (Tare.Length >= 8)
                         {
-                            sb.Append("  OVERFL");
+                            sb.Append(" OVERFL");
                         }
                     }
                     catch (Exception)
