@@ -54,7 +54,17 @@ namespace EVTADOR.VIRTUi
                     throw new CommunicationsException("Unable to open iQube communications port.\r\n" +
                                                       "Please check port settings and try again.");
 
-                InitializeScaleControllers();
+                try
+                {
+                    InitializeScaleControllers();
+                }
+                catch
+                {
+                    m_communications.Close();
+                    m_communications.Dispose();
+                    m_communications = null;
+                    throw;
+                }
                 InitializeDiagnosticsMonitor();
 
                 // The selected scale is one-based, from 1 to 5. CurrentScale subtracts one, so
