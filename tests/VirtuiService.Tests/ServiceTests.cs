@@ -103,6 +103,17 @@ namespace VirtuiService.Tests
                 Assert.Equal("OK", m_run.Command("SETCURRENTSCALE=1"));
         }
 
+        [Fact]
+        public void CommandServer_AnswersEveryCommandOfOnePacket()
+        {
+            using (var client = ServiceRun.Connected(m_run.CommandPort))
+            {
+                ServiceRun.Send(client, "SETCURRENTSCALE=1\rSETCURRENTSCALE=1\r");
+                string replies = ServiceRun.ReadUntil(client, text => Regex.Matches(text, "OK").Count == 2, Wait);
+                Assert.Equal(2, Regex.Matches(replies, "OK").Count);
+            }
+        }
+
         static string Get(int port, string path, out HttpStatusCode status, out string contentType)
         {
             var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + path);

@@ -134,12 +134,11 @@ namespace EVTADOR.VIRTUi.Net.CommandServer
             {
                 string commandBuffer = m_commandBuffer.ToString();
 
-                // Only the first carriage return is handled on each call. If one packet holds
-                // "A\rB\r", only "A" is raised now, and "B" stays buffered until more data
-                // arrives.
+                // Every carriage return in the buffer is handled on each call. If one packet
+                // holds "A\rB\r", "A" and then "B" are raised.
                 int CRPos = commandBuffer.IndexOf("\r", 0);
 
-                if (CRPos >= 0)
+                while (CRPos >= 0)
                 {
                     string command = commandBuffer.Substring(0, CRPos);
 
@@ -170,6 +169,9 @@ namespace EVTADOR.VIRTUi.Net.CommandServer
                     {
                         m_commandBuffer = new StringBuilder();
                     }
+
+                    commandBuffer = m_commandBuffer.ToString();
+                    CRPos = commandBuffer.IndexOf("\r", 0);
                 }
             }
             finally
