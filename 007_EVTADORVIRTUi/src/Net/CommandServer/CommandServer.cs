@@ -258,11 +258,12 @@ namespace EVTADOR.VIRTUi.Net.CommandServer
                         // error happened somewhere in the log4net library
                     }
 
-                    // cleanup the current thread
-                    ShutdownServer();
-
-                    // spin up a new thread
-                    StartupServer();
+                    // cleanup the current thread and spin up a new one, unless a shutdown stopped it
+                    if (m_listenContinue)
+                    {
+                        ShutdownServer();
+                        StartupServer();
+                    }
                 }
             }
             finally
@@ -315,11 +316,12 @@ namespace EVTADOR.VIRTUi.Net.CommandServer
                     // error happened somewhere in the log4net library
                 }
 
-                // cleanup the current thread
-                ShutdownServer();
-
-                // spin up a new thread
-                StartupServer();
+                // cleanup the current thread and spin up a new one, unless a shutdown stopped it
+                if (m_reclaimContinue)
+                {
+                    ShutdownServer();
+                    StartupServer();
+                }
             }
             finally
             {
@@ -342,13 +344,13 @@ namespace EVTADOR.VIRTUi.Net.CommandServer
                 m_listenContinue = false;
                 m_listener.Stop();
 
-                if (m_listenerThread != null && m_listenerThread.IsAlive)
+                if (m_listenerThread != null && m_listenerThread.IsAlive && m_listenerThread != Thread.CurrentThread)
                 {
                     m_listenerThread.Join();
                 }
 
                 m_reclaimContinue = false;
-                if (m_clientReclaimThread != null && m_clientReclaimThread.IsAlive)
+                if (m_clientReclaimThread != null && m_clientReclaimThread.IsAlive && m_clientReclaimThread != Thread.CurrentThread)
                 {
                     m_clientReclaimThread.Join();
                 }
@@ -436,6 +438,8 @@ namespace EVTADOR.VIRTUi.Net.CommandServer
 
             try
             {
+                m_listenContinue = true;
+                m_reclaimContinue = true;
                 StartListener();
                 StartReclaim();
             }
