@@ -214,6 +214,9 @@ namespace EVTADOR.VIRTUi.Net
                     if (m_idleTimer != null)
                         m_idleTimer.Dispose();
 
+                    // Close client socket
+                    Close();
+
                     // Suppress GC
                     GC.SuppressFinalize(this);
                 }
@@ -366,6 +369,14 @@ namespace EVTADOR.VIRTUi.Net
                     if (m_client.Socket != null)
                         m_client.Socket.EndSend(ar);
                 }
+            }
+            catch (Exception ex)
+            {
+                // Log exceptions
+                m_logger.Error(ex);
+
+                // Lost connection somewhere
+                m_alive = false;
             }
             finally
             {
