@@ -152,6 +152,7 @@ namespace EVTADOR.VIRTUi.Net.HttpServer
 					catch (ThreadAbortException)
 					{
 						Console.WriteLine("Thread abort in web server listener thread.");
+						Thread.ResetAbort();
 						break;
 					}
 				}
@@ -204,6 +205,7 @@ namespace EVTADOR.VIRTUi.Net.HttpServer
 			catch(Exception e)
 			{
 				m_logger.Error(e);
+				throw;
 			}
 			finally
 			{
@@ -232,6 +234,7 @@ namespace EVTADOR.VIRTUi.Net.HttpServer
 			catch(Exception e)
 			{
 				m_logger.Error(e);
+				throw;
 			}
 		}
 
@@ -269,6 +272,7 @@ namespace EVTADOR.VIRTUi.Net.HttpServer
 			catch(Exception e)
 			{
 				m_logger.Error(e);
+				throw;
 			}
 			finally
 			{
@@ -395,6 +399,7 @@ namespace EVTADOR.VIRTUi.Net.HttpServer
 						m_logger.Error(e);
 						response.StatusCode = 500;
 						response.StatusDescription = "Internal Server Error";
+						response.Close();
 					}
 				}
 				else
