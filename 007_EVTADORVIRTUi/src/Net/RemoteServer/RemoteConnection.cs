@@ -75,7 +75,7 @@ namespace EVTADOR.VIRTUi.Net.RemoteServer
             {
                 String tempString = m_commandBuffer.ToString();
                 Int32 commandEndIndex = tempString.IndexOf("\r");
-                if (commandEndIndex >= 0)
+                while (commandEndIndex >= 0)
                 {
                     String commandString = tempString.Substring(0, commandEndIndex);
                     OnCommandReceived(new CommandReceivedEventArgs(commandString));
@@ -84,6 +84,9 @@ namespace EVTADOR.VIRTUi.Net.RemoteServer
                     // Check for runaway extraction
                     if(m_commandBuffer.Length > 500)
                         m_commandBuffer = new StringBuilder();
+
+                    tempString = m_commandBuffer.ToString();
+                    commandEndIndex = tempString.IndexOf("\r");
                 }
             }
             finally
