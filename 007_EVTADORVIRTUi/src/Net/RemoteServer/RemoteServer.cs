@@ -482,8 +482,11 @@ namespace EVTADOR.VIRTUi.Net.RemoteServer
                 {
                     m_logger.Error("Listener Exception", ex);
                     // Recover gracefully - log error, shut everything down, and restart
-                    ShutdownServer();
-                    StartupServer();
+                    if (m_listenContinue)
+                    {
+                        ShutdownServer();
+                        StartupServer();
+                    }
                 }
             }
             finally
@@ -531,8 +534,11 @@ namespace EVTADOR.VIRTUi.Net.RemoteServer
             {
                 m_logger.Error("Reclaim Exception", ex);
                 // Recover gracefully - log error, shut everything down, and restart
-                ShutdownServer();
-                StartupServer();
+                if (m_reclaimContinue)
+                {
+                    ShutdownServer();
+                    StartupServer();
+                }
             }
             finally
             {
@@ -596,7 +602,7 @@ namespace EVTADOR.VIRTUi.Net.RemoteServer
                 // Wait for listener thread
                 if (m_listenerThread != null)
                 {
-                    if (m_listenerThread.IsAlive)
+                    if (m_listenerThread.IsAlive && m_listenerThread != Thread.CurrentThread)
                     {
                         m_listenerThread.Join();
                     }
@@ -606,7 +612,7 @@ namespace EVTADOR.VIRTUi.Net.RemoteServer
                 m_reclaimContinue = false;
                 if (m_clientReclaimThread != null)
                 {
-                    if (m_clientReclaimThread.IsAlive)
+                    if (m_clientReclaimThread.IsAlive && m_clientReclaimThread != Thread.CurrentThread)
                         m_clientReclaimThread.Join();
                 }
 
@@ -796,6 +802,9 @@ namespace EVTADOR.VIRTUi.Net.RemoteServer
 
             try
             {
+                m_listenContinue = true;
+                m_reclaimContinue = true;
+
                 // Start the listener
                 StartListener();
 
