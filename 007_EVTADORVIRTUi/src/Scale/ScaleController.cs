@@ -95,10 +95,7 @@ namespace EVTADOR.VIRTUi.Scale
                 m_scaleNumber = scaleNumber;
                 m_peakWeight = peakWeightSettings;
                 m_iqubeManager = iqubeManager;
-                m_iqubeManager.WeightReceived += delegate(object sender, WeightReceivedEventArgs e)
-                {
-                    ParseWeight(e.StreamFrame);
-                };
+                m_iqubeManager.WeightReceived += iQube_WeightReceived;
                 // Starts empty rather than null until a capacity is set.
                 m_capacity = "";
                 m_settingsManager = settingsManager;
@@ -117,11 +114,7 @@ namespace EVTADOR.VIRTUi.Scale
 
                 // The cached snapshot is flagged invalid before listeners hear about the error, so
                 // a listener reading Snapshot doesn't take the last frame as current.
-                m_iqubeManager.CommunicationsError += delegate(object sender, CommunicationsErrorEventArgs e)
-                {
-                    Invalidate();
-                    OnCommunicationsError(new CommunicationsErrorEventArgs(e.Message));
-                };
+                m_iqubeManager.CommunicationsError += iQube_CommunicationsError;
             }
             finally{
                 if (m_logger.IsInfoEnabled){m_logger.Info("Exiting ScaleController");}
@@ -458,6 +451,8 @@ namespace EVTADOR.VIRTUi.Scale
                 // Dispose and never from the finalizer.
                 if (disposing)
                 {
+                    m_iqubeManager.WeightReceived -= iQube_WeightReceived;
+                    m_iqubeManager.CommunicationsError -= iQube_CommunicationsError;
                     Invalidate();
                     GC.SuppressFinalize(this);
                 }
@@ -515,6 +510,17 @@ namespace EVTADOR.VIRTUi.Scale
             finally{
                 if (m_logger.IsInfoEnabled){m_logger.Info("Exiting OnWeightAvailable");}
             }
+        }
+
+        private void iQube_WeightReceived(object sender, WeightReceivedEventArgs e)
+        {
+            ParseWeight(e.StreamFrame);
+        }
+
+        private void iQube_CommunicationsError(object sender, CommunicationsErrorEventArgs e)
+        {
+            Invalidate();
+            OnCommunicationsError(new CommunicationsErrorEventArgs(e.Message));
         }
 
         /// <summary>
