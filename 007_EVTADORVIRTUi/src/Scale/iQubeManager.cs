@@ -221,8 +221,18 @@ namespace EVTADOR.VIRTUi.Scale
 				{
 					Stop();
 					m_indicator.InvalidateScales();
-					InitializeSystem();
-					Start();
+					try
+					{
+						InitializeSystem();
+					}
+					catch (CommunicationsException ex)
+					{
+						m_logger.Error(ex);
+					}
+					finally
+					{
+						Start();
+					}
 				};
 
 				m_isInSetupMode = false;
@@ -725,7 +735,14 @@ namespace EVTADOR.VIRTUi.Scale
 						}
 						catch (Exception)
 						{
-							m_indicator.ScaleControllers[1].Capacity = "Unknown";
+							// A scale with no controller has nothing to mark.
+							try
+							{
+								m_indicator.ScaleControllers[1].Capacity = "Unknown";
+							}
+							catch (Exception)
+							{
+							}
 						}
 					}
 					else if (Regex.IsMatch(reply, @"^SC3.CAPACITY=.*\|.*\|.*$", RegexOptions.Singleline))
@@ -739,7 +756,14 @@ namespace EVTADOR.VIRTUi.Scale
 						}
 						catch (Exception)
 						{
-							m_indicator.ScaleControllers[2].Capacity = "Unknown";
+							// A scale with no controller has nothing to mark.
+							try
+							{
+								m_indicator.ScaleControllers[2].Capacity = "Unknown";
+							}
+							catch (Exception)
+							{
+							}
 						}
 					}
 					else if (Regex.IsMatch(reply, @"^SC4.CAPACITY=.*\|.*\|.*$", RegexOptions.Singleline))
@@ -753,7 +777,14 @@ namespace EVTADOR.VIRTUi.Scale
 						}
 						catch (Exception)
 						{
-							m_indicator.ScaleControllers[3].Capacity = "Unknown";
+							// A scale with no controller has nothing to mark.
+							try
+							{
+								m_indicator.ScaleControllers[3].Capacity = "Unknown";
+							}
+							catch (Exception)
+							{
+							}
 						}
 					}
 					else if (Regex.IsMatch(reply, @"^SC5.CAPACITY=.*\|.*\|.*$", RegexOptions.Singleline))
@@ -767,7 +798,14 @@ namespace EVTADOR.VIRTUi.Scale
 						}
 						catch (Exception)
 						{
-							m_indicator.ScaleControllers[4].Capacity = "Unknown";
+							// A scale with no controller has nothing to mark.
+							try
+							{
+								m_indicator.ScaleControllers[4].Capacity = "Unknown";
+							}
+							catch (Exception)
+							{
+							}
 						}
 					}
 					else if (Regex.IsMatch(reply, @"^DIA.ZREF=.*$", RegexOptions.Singleline))
@@ -1003,8 +1041,8 @@ namespace EVTADOR.VIRTUi.Scale
 					WaitDelay.GetInstance().Wait(50);
 					m_commandHelper.RequestSerialNumber();
 					// Capacities for scales 1 to 5 are requested again whatever the controller
-					// list holds; replies for scales with no controller fail inside the receive
-					// handler and leave "Unknown".
+					// list holds; replies for scales with no controller are dropped inside the
+					// receive handler.
 					m_commandHelper.RequestScaleCapacity(1);
 					m_commandHelper.RequestScaleCapacity(2);
 					m_commandHelper.RequestScaleCapacity(3);
