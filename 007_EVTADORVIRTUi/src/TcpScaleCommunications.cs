@@ -323,6 +323,10 @@ namespace EVTADOR.VIRTUi
                         m_clientSocket.BeginReceive(m_socketReadBuffer, 0, READ_BUFFER_SIZE, SocketFlags.None, ReceiveCallback, null);
                     }
                 }
+                else
+                {
+                    m_isOpen = false;
+                }
             }
             catch (ObjectDisposedException)
             {
@@ -725,11 +729,17 @@ namespace EVTADOR.VIRTUi
                             m_clientSocket.Close();
                             m_clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                             // If Open never connected, m_clientEndpoint is null and this Connect
-                            // throws. Reconnect errors are only logged and never reach the caller.
+                            // throws. Reconnect errors are logged, mark the link closed and reach
+                            // the caller.
                             m_clientSocket.Connect(m_clientEndpoint);
                             m_clientSocket.BeginReceive(m_socketReadBuffer, 0, READ_BUFFER_SIZE, SocketFlags.None, ReceiveCallback, null);
                         }
-                        catch (Exception e) { m_logger.Error(e); }
+                        catch (Exception e)
+                        {
+                            m_logger.Error(e);
+                            m_isOpen = false;
+                            throw new CommunicationsException("Unable to connect to the iQube.", e);
+                        }
                     }
                 }
             }
