@@ -136,20 +136,20 @@ namespace EVTADOR.VIRTUi
                     {
                         ticketText += EMULATION_WARNING;
                     }
+                    string markedText = ticketText;
                     try
                     {
                         if (m_commSettings.EdpPrintDestination)
                         {
-                            // Replace rewrites ticketText itself, so once the data port has run no
-                            // markers remain and the printer step below sends the data port's
-                            // terminators, not its own.
+                            // Replace rewrites ticketText itself; the printer step below starts
+                            // again from markedText so it sends its own terminators.
                             ticketText = ticketText.Replace(TERMINATOR_PLACEHOLDER, SettingsManager.GetTerminatorString(m_commSettings.EdpTerminator));
                             IEdpController edpController = m_kernel.Resolve<IEdpController>();
                             edpController.PrintTicket(ticketText);
                         }
                         if (m_commSettings.PrinterPrintDestination)
                         {
-                            ticketText = ticketText.Replace(TERMINATOR_PLACEHOLDER, SettingsManager.GetTerminatorString(m_commSettings.PrinterTerminator));
+                            ticketText = markedText.Replace(TERMINATOR_PLACEHOLDER, SettingsManager.GetTerminatorString(m_commSettings.PrinterTerminator));
                             IPrinterController printerController = m_kernel.Resolve<IPrinterController>();
                             printerController.PrintTicket(ticketText);
                         }
@@ -170,8 +170,8 @@ namespace EVTADOR.VIRTUi
                     }
                     finally
                     {
-                        // Raised on the print thread, and only when a thread was started; a
-                        // refused print raises the begin event with no matching end.
+                        // Raised on the print thread when a thread was started; a refused print
+                        // raises the end event from PrintTicket instead.
                         OnEndPrintTicket(EventArgs.Empty);
                     }
                 }
@@ -193,6 +193,7 @@ namespace EVTADOR.VIRTUi
                 // Raised before any checks, so listeners see it even when the scale is null,
                 // overloaded or moving.
                 OnBeginPrintTicket(EventArgs.Empty);
+                bool printStarted = false;
                 if (scale != null)
                 {
                     using (Threading.TimedLock.Lock(m_scaleControllerLock))
@@ -208,7 +209,14 @@ namespace EVTADOR.VIRTUi
                             // allows in-motion printing; an overloaded reading never prints.
                             if (snapshot.IsStable || (printInMotion == YesNo.Yes))
                             {
-                                m_printThread = new Thread(BackgroundPrintOperation);
+                                m_printThread = new Thread(() =>
+                                {
+                                    using (Threading.TimedLock.Lock(m_scaleControllerLock))
+                                    {
+                                        m_scaleController = scale;
+                                        BackgroundPrintOperation();
+                                    }
+                                });
                                 // STA because the Windows printing path is raised to listeners
                                 // that may drive Windows Forms printing, which expects a
                                 // single-threaded apartment.
@@ -217,9 +225,14 @@ namespace EVTADOR.VIRTUi
                                 // process alive at shutdown.
                                 m_printThread.IsBackground = true;
                                 m_printThread.Start();
+                                printStarted = true;
                             }
                         }
                     }
+                }
+                if (!printStarted)
+                {
+                    OnEndPrintTicket(EventArgs.Empty);
                 }
             }
             finally
