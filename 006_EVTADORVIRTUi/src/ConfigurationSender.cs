@@ -375,7 +375,7 @@ namespace EVTADOR.VIRTUi
 						break;
 					}
 
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.ZREF.RANGE={1}", i + 1, m_settingsManager.Diagnostics[i].ZeroReferenceRange)));
+					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.ZREF.RANGE={1}", i + 1, m_settingsManager.Diagnostics[i].ZeroReferenceRange.ToString(CultureInfo.InvariantCulture))));
 					if (false == retValue)
 					{
 						break;
@@ -387,7 +387,7 @@ namespace EVTADOR.VIRTUi
 						break;
 					}
 
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.ZREF.THRESH={1}", i + 1, m_settingsManager.Diagnostics[i].ZeroReferenceThreshold)));
+					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.ZREF.THRESH={1}", i + 1, m_settingsManager.Diagnostics[i].ZeroReferenceThreshold.ToString(CultureInfo.InvariantCulture))));
 					if (false == retValue)
 					{
 						break;
@@ -399,13 +399,13 @@ namespace EVTADOR.VIRTUi
 						break;
 					}
 
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.UNBAL.RANGE={1}", i + 1, m_settingsManager.Diagnostics[i].CellBalanceRange)));
+					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.UNBAL.RANGE={1}", i + 1, m_settingsManager.Diagnostics[i].CellBalanceRange.ToString(CultureInfo.InvariantCulture))));
 					if (false == retValue)
 					{
 						break;
 					}
 
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.UNBAL.THRESH={1}", i + 1, m_settingsManager.Diagnostics[i].CellBalanceThreshold)));
+					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.UNBAL.THRESH={1}", i + 1, m_settingsManager.Diagnostics[i].CellBalanceThreshold.ToString(CultureInfo.InvariantCulture))));
 					if (false == retValue)
 					{
 						break;
@@ -417,13 +417,13 @@ namespace EVTADOR.VIRTUi
 						break;
 					}
 
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.DRIFT.RANGE={1}", i + 1, m_settingsManager.Diagnostics[i].CellDriftRange)));
+					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.DRIFT.RANGE={1}", i + 1, m_settingsManager.Diagnostics[i].CellDriftRange.ToString(CultureInfo.InvariantCulture))));
 					if (false == retValue)
 					{
 						break;
 					}
 					
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.DRIFT.THRESH={1}", i + 1, m_settingsManager.Diagnostics[i].CellDriftThreshold)));
+					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.DRIFT.THRESH={1}", i + 1, m_settingsManager.Diagnostics[i].CellDriftThreshold.ToString(CultureInfo.InvariantCulture))));
 					if (false == retValue)
 					{
 						break;
@@ -441,13 +441,13 @@ namespace EVTADOR.VIRTUi
 						break;
 					}
 
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.OVERLOAD={1}", i + 1, m_settingsManager.Diagnostics[i].ScaleOverloadThreshold)));
+					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.OVERLOAD={1}", i + 1, m_settingsManager.Diagnostics[i].ScaleOverloadThreshold.ToString(CultureInfo.InvariantCulture))));
 					if (false == retValue)
 					{
 						break;
 					}
 
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.UNDERLOAD={1}", i + 1, m_settingsManager.Diagnostics[i].ScaleUnderloadThreshold)));
+					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.DIA.UNDERLOAD={1}", i + 1, m_settingsManager.Diagnostics[i].ScaleUnderloadThreshold.ToString(CultureInfo.InvariantCulture))));
 					if (false == retValue)
 					{
 						break;
@@ -456,7 +456,7 @@ namespace EVTADOR.VIRTUi
 
                 // The short-circuit && skips these global noise commands once any per-scale
                 // command has failed.
-                retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("DIA.NOISE.THRESH={0}", m_settingsManager.GlobalSettings.CellNoiseThreshold)));
+                retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("DIA.NOISE.THRESH={0}", m_settingsManager.GlobalSettings.CellNoiseThreshold.ToString(CultureInfo.InvariantCulture))));
                 retValue = retValue && m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("DIA.NOISE.TIME={0}", m_settingsManager.GlobalSettings.CellNoiseTime)));
 
 				return retValue;
@@ -835,7 +835,7 @@ namespace EVTADOR.VIRTUi
 						break;
 					}
 
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.SEC.MULT={1}", i + 1, m_settingsManager.ScaleSettings[i].SecondaryMultiplier)));
+					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SC{0}.SEC.MULT={1}", i + 1, m_settingsManager.ScaleSettings[i].SecondaryMultiplier.ToString(CultureInfo.InvariantCulture))));
 					if (!retValue)
 					{
 						break;
@@ -909,7 +909,7 @@ namespace EVTADOR.VIRTUi
 						break;
 					}
 
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SP{0}.VALUE={1}", i + 1, m_settingsManager.SetpointSettingsList[i].Value)));
+					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SP{0}.VALUE={1}", i + 1, m_settingsManager.SetpointSettingsList[i].Value.ToString(CultureInfo.InvariantCulture))));
 					if (false == retValue)
 					{
 						break;
@@ -927,13 +927,13 @@ namespace EVTADOR.VIRTUi
 						break;
 					}
 
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SP{0}.BNDVAL={1}", i + 1, m_settingsManager.SetpointSettingsList[i].BandValue)));
+					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SP{0}.BNDVAL={1}", i + 1, m_settingsManager.SetpointSettingsList[i].BandValue.ToString(CultureInfo.InvariantCulture))));
 					if (false == retValue)
 					{
 						break;
 					}
 
-					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SP{0}.HYSTER={1}", i + 1, m_settingsManager.SetpointSettingsList[i].Hysteresis)));
+					retValue = m_communications.SendImmediateCommand(m_communications.PrepareOutgoingCommand(string.Format("SP{0}.HYSTER={1}", i + 1, m_settingsManager.SetpointSettingsList[i].Hysteresis.ToString(CultureInfo.InvariantCulture))));
 					if (!retValue)
 					{
 						break;
