@@ -23,7 +23,7 @@ namespace EVTADOR.VIRTUi
 		private readonly ISettingsManager m_settings;
 		private readonly IStreamFormatterRepository m_streamFormatterRepository;
 		private int m_streamScale;
-		private bool m_streamToggleCommand;
+		private bool m_streamToggleCommand = true;
 		private EndOfLineTerminators m_terminator;
 
 		///<summary>
@@ -129,11 +129,10 @@ namespace EVTADOR.VIRTUi
 					                           	{
 					                           		try
 					                           		{
-					                           			// The handler exists only if m_streamScale was above
-					                           			// 0 at construction, so this sends unless a later
-					                           			// change set it to 0. In that case the StartStream
-					                           			// and StopStream commands decide.
-					                           			if ((m_streamScale > 0) || m_streamToggleCommand)
+					                           			// A reading is sent while the configured stream scale
+					                           			// is above zero and streaming has not been stopped by
+					                           			// the Stop stream command.
+					                           			if ((m_streamScale > 0) && m_streamToggleCommand)
 					                           			{
 					                           				m_communications.Send(m_streamFormatterRepository.GetFormatter().
 					                           				                      	Format(m_scale, m_terminator));
