@@ -561,13 +561,13 @@ namespace EVTADOR.VIRTUi.Scale
                     string weightReading = m.Value;
                     // The offsets below assume the scale number takes one character: index 1 is
                     // the sign, 2 to 8 the display digits, 9 to 15 the tare, 16 the units, 17 the
-                    // mode, 18 the diagnostic character and 19 the last one.
+                    // mode, 18 the weigh state and 19 the diagnostic character.
                     string displayReading = weightReading.Substring(1, 8);
                     string tareReading = weightReading.Substring(9, 7);
                     string unitsString = weightReading.Substring(16, 1);
                     string weighModeString = weightReading.Substring(17, 1);
-                    string diagnosticState = weightReading.Substring(18, 1);
-                    string unstableState = weightReading.Substring(19, 1);
+                    string weighState = weightReading.Substring(18, 1);
+                    string diagnosticState = weightReading.Substring(19, 1);
 
                     snapshot.ScaleNumber = m_scaleNumber;
                     // Only spaces are stripped, so the sign and any '.' or ',' separators stay.
@@ -575,7 +575,7 @@ namespace EVTADOR.VIRTUi.Scale
                     // "   2.00" becomes "2.00".
                     snapshot.DisplayWeight = displayReading.Replace(" ", "");
                     snapshot.TareDisplayWeight = tareReading.Replace(" ", "");
-                    snapshot.DiagnosticState = unstableState;
+                    snapshot.DiagnosticState = diagnosticState;
                     snapshot.UnitsString = unitsString;
 
                     // Uppercase means a real reading and lowercase an emulated one. The pattern
@@ -605,7 +605,7 @@ namespace EVTADOR.VIRTUi.Scale
                     // Each branch sets all five flags, so no flag keeps the default of the new
                     // snapshot. Any character other than I, M, O, Z or W counts as a plain stable
                     // reading.
-                    if (diagnosticState == "I")
+                    if (weighState == "I")
                     {
                         snapshot.IsInvalid = true;
                         snapshot.IsCenterOfZero = false;
@@ -613,7 +613,7 @@ namespace EVTADOR.VIRTUi.Scale
                         snapshot.IsOverload = false;
                         snapshot.IsWarmup = false;
                     }
-                    else if (diagnosticState == "M")
+                    else if (weighState == "M")
                     {
                         snapshot.IsStable = false;
                         snapshot.IsCenterOfZero = false;
@@ -621,7 +621,7 @@ namespace EVTADOR.VIRTUi.Scale
                         snapshot.IsInvalid = false;
                         snapshot.IsWarmup = false;
                     }
-                    else if (diagnosticState == "O")
+                    else if (weighState == "O")
                     {
                         snapshot.IsOverload = true;
                         snapshot.IsCenterOfZero = false;
@@ -629,7 +629,7 @@ namespace EVTADOR.VIRTUi.Scale
                         snapshot.IsInvalid = false;
                         snapshot.IsWarmup = false;
                     }
-                    else if (diagnosticState == "Z")
+                    else if (weighState == "Z")
                     {
                         snapshot.IsStable = true;
                         snapshot.IsCenterOfZero = true;
@@ -637,7 +637,7 @@ namespace EVTADOR.VIRTUi.Scale
                         snapshot.IsInvalid = false;
                         snapshot.IsWarmup = false;
                     }
-                    else if (diagnosticState == "W")
+                    else if (weighState == "W")
                     {
                         snapshot.IsStable = true;
                         snapshot.IsCenterOfZero = false;
