@@ -407,7 +407,7 @@ namespace EVTADOR.VIRTUi
                     // polling loop.
                     WaitDelay.WaitViaDoEvents(1);
                 }
-                while (Winmm.TimeGetTime() <= it + ResponseTimeout);
+                while (unchecked(Winmm.TimeGetTime() - it) <= ResponseTimeout);
 
                 RetryCount++;
             }

@@ -87,7 +87,7 @@ namespace EVTADOR.VIRTUi.Communications
                 }
                 Delay(1); // let data continue to flow in.
             }
-            while(NativeMethods.timeGetTime() <= start + m_responseTimeout.TotalMilliseconds);
+            while(unchecked(NativeMethods.timeGetTime() - start) <= m_responseTimeout.TotalMilliseconds);
 
             m_receiveProcessStatus = ReceiveProcessStatus.TimeoutElapsed;
         }

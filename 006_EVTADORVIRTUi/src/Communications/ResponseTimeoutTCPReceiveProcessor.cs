@@ -46,8 +46,8 @@ namespace EVTADOR.VIRTUi.Communications
         {
             byte[] byteReceived = new byte[1024];
             m_receiveProcessStatus = ReceiveProcessStatus.Unknown;
-            // Start of the timeout window in milliseconds; the loop runs until the current time
-            // passes this start plus the response timeout, so a zero timeout still allows one
+            // Start of the timeout window in milliseconds; the loop runs until the time since
+            // this start passes the response timeout, so a zero timeout still allows one
             // pass.
             int TimeForTimeOut = NativeMethods.timeGetTime();
             do
@@ -117,7 +117,7 @@ namespace EVTADOR.VIRTUi.Communications
                 // this is good for instances where communications receive event doesn't
                 // fire.
                 Delay(1);
-            } while (NativeMethods.timeGetTime() <= TimeForTimeOut + m_responseTimeout.TotalMilliseconds);
+            } while (unchecked(NativeMethods.timeGetTime() - TimeForTimeOut) <= m_responseTimeout.TotalMilliseconds);
             // Reached only when no terminator was seen in time; whatever arrived stays in
             // inputBuffer.
             m_receiveProcessStatus = ReceiveProcessStatus.TimeoutElapsed;
