@@ -113,7 +113,7 @@ namespace VirtuiConfiguration.App.Tests
 		[Fact]
 		public void Main_RefusesABuildWithoutTheVendorsKey()
 		{
-			string exeDir = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", "..", "006_EVTADORVIRTUi", "bin", "Debug"));
+			string exeDir = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", "..", "VirtuiConfiguration", "bin", "Debug"));
 			string log = Path.Combine(exeDir, "VirtuiConfiguration.log");
 			long before = File.Exists(log) ? new FileInfo(log).Length : 0;
 			Process main = Start("mono", "\"" + Path.Combine(exeDir, "VirtuiConfiguration.exe") + "\"", exeDir);
@@ -180,7 +180,7 @@ namespace VirtuiConfiguration.App.Tests
 		/// </summary>
 		private int StartVirtuiService()
 		{
-			string build = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", "..", "007_EVTADORVIRTUi", "bin", "Debug"));
+			string build = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", "..", "VirtuiService", "bin", "Debug"));
 			string folder = Path.Combine(m_dir, "service");
 			Directory.CreateDirectory(folder);
 			foreach (string file in Directory.GetFiles(build))
