@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
 using System.Threading;
@@ -48,14 +49,28 @@ namespace AuditTrail.Tests
 			string socket = Path.Combine(Folder, "server");
 			Trail = (IAuditTrail)Activator.GetObject(typeof(IAuditTrail), "unix://" + socket + "?/AuditTrailManager.rem");
 
+			// Mono's IPC channel makes the socket file before it listens: go on once the service answers.
 			DateTime until = DateTime.UtcNow.AddSeconds(20);
-			while (!File.Exists(socket))
+			while (!Answers())
 			{
 				if (DateTime.UtcNow > until || m_service.HasExited)
 				{
 					throw new InvalidOperationException("AuditTrailService did not start; log: " + ReadLog());
 				}
 				Thread.Sleep(50);
+			}
+		}
+
+		private bool Answers()
+		{
+			try
+			{
+				Trail.Ping();
+				return true;
+			}
+			catch (RemotingException)
+			{
+				return false;
 			}
 		}
 

@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Xml.Linq;
+using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
 using AuditTrail;
@@ -27,6 +28,11 @@ namespace VirtuiConfiguration.App.Tests
 		private static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
 		private readonly string m_dir = Path.Combine(Path.GetTempPath(), "virtui-app-" + Guid.NewGuid().ToString("N").Substring(0, 8));
 		private readonly List<Process> m_processes = new List<Process>();
+
+		static AppStartTests()
+		{
+			ChannelServices.RegisterChannel(new IpcClientChannel(), false);
+		}
 
 		public AppStartTests()
 		{
@@ -85,9 +91,7 @@ namespace VirtuiConfiguration.App.Tests
 		[Fact]
 		public void App_WithTheTrailModifiedWarnsAndWithNoServiceListeningStillOpens()
 		{
-			StartAuditTrailService();
-			ChannelServices.RegisterChannel(new IpcClientChannel(), false);
-			IAuditTrail trail = (IAuditTrail)Activator.GetObject(typeof(IAuditTrail), "unix://" + Path.Combine(m_dir, "server") + "?/AuditTrailManager.rem");
+			IAuditTrail trail = StartAuditTrailService();
 			trail.AddEntry(new AddTextEntryRequest("calibrated", "alice"));
 			for (DateTime until = DateTime.UtcNow.AddSeconds(10); !trail.ReadAuditTrailContents().Contents.Contains("alice") && DateTime.UtcNow < until; Thread.Sleep(50))
 			{
@@ -165,12 +169,25 @@ namespace VirtuiConfiguration.App.Tests
 			return port;
 		}
 
-		private void StartAuditTrailService()
+		/// <summary>
+		/// AuditTrailService under mono-service; returns once it answers a call (Mono's IPC channel makes the socket
+		/// file before it listens).
+		/// </summary>
+		private IAuditTrail StartAuditTrailService()
 		{
 			Process service = Start("mono-service", "--no-daemon -l:" + Path.Combine(m_dir, "AuditTrailService.lock") + " -d:" + m_dir + " \"" + Path.Combine(Bin, "AuditTrailService.exe") + "\"", m_dir);
-			for (DateTime until = DateTime.UtcNow.AddSeconds(30); !File.Exists(Path.Combine(m_dir, "server")); Thread.Sleep(50))
+			IAuditTrail trail = (IAuditTrail)Activator.GetObject(typeof(IAuditTrail), "unix://" + Path.Combine(m_dir, "server") + "?/AuditTrailManager.rem");
+			for (DateTime until = DateTime.UtcNow.AddSeconds(30); ; Thread.Sleep(50))
 			{
 				Assert.True(DateTime.UtcNow < until && !service.HasExited, "AuditTrailService did not start");
+				try
+				{
+					trail.Ping();
+					return trail;
+				}
+				catch (RemotingException)
+				{
+				}
 			}
 		}
 
