@@ -188,13 +188,14 @@ namespace EVTADOR.VIRTUi
 
 			try
 			{
-				// This disposes the timer, so no further check runs until Start is called again.
-				Stop();
-
 				// m_haveNotified is never cleared, so each instance raises the event and sends the
 				// notification at most once. A date equal to now is not yet due.
 				if ( !m_haveNotified && m_settings.NextCalibrationDate.CompareTo( DateTime.Now ) < 0 )
 				{
+					// The timer keeps checking once a minute until the date has passed; then it is
+					// disposed, so no further check runs until Start is called again.
+					Stop();
+
 					OnCalibrationDue( new CalibrationDueEventArgs( m_settings.NextCalibrationDate ) );
 
 					// Invariant culture keeps the logged date format the same on every machine.

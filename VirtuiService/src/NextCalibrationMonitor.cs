@@ -129,13 +129,13 @@ namespace EVTADOR.VIRTUi
 			}
 			try
 			{
-				// The first tick disposes the timer, so each Start gives at most one check.
-				// Further checks need another Start, for example from a settings change.
-				Stop();
 				// The date must be strictly past. m_haveNotified is never cleared, so an instance
 				// raises and logs at most once in its lifetime.
 				if (!m_haveNotified && (DateTime.Compare(DateTime.Now, m_settings.NextCalibrationDate) > 0))
 				{
+					// The timer checks once a minute until the date has passed, then is disposed.
+					// Further checks need another Start, for example from a settings change.
+					Stop();
 					OnCalibrationDue(new CalibrationDueEventArgs(m_settings.NextCalibrationDate));
 					LogNotification(String.Format(CultureInfo.InvariantCulture, "This scale has a calibration due on {0}.", m_settings.NextCalibrationDate));
 					m_haveNotified = true;

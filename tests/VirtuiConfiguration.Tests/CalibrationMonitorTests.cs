@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using EVTADOR.VIRTUi;
 using EVTADOR.VIRTUi.Settings;
@@ -18,10 +19,10 @@ namespace VirtuiConfiguration.Tests
 		}
 
 		[Fact]
-		public void DueDatePast_RaisesCalibrationDueOnceAndSendsOneNotification()
+		public void DueDatePassingLater_RaisesCalibrationDueOnceAndSendsOneNotification()
 		{
 			var calibration = m_virtui.Resolve<ICalibrationSettings>();
-			calibration.NextCalibrationDate = DateTime.Now.AddDays(-1);
+			calibration.NextCalibrationDate = DateTime.Now.AddDays(1);
 			calibration.DisplayCalibrationNotification = true;
 			var logging = m_virtui.Resolve<IiQubeErrorLoggingSettings>();
 			string logFile = Path.Combine(m_virtui.Dir, "notifications.log");
@@ -31,7 +32,12 @@ namespace VirtuiConfiguration.Tests
 			int raised = 0;
 			monitor.CalibrationDue += delegate { raised++; };
 
-			// Two ticks of the monitor's one-minute timer.
+			// A tick before the date leaves the one-minute timer running for the next one.
+			Private.Call(monitor, "CalibrationNotificationCB");
+			Assert.Equal(0, raised);
+			Assert.NotNull(monitor.GetType().GetField("m_timer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(monitor));
+
+			calibration.NextCalibrationDate = DateTime.Now.AddDays(-1);
 			Private.Call(monitor, "CalibrationNotificationCB");
 			Private.Call(monitor, "CalibrationNotificationCB");
 
