@@ -307,8 +307,8 @@ namespace EVTADOR.VIRTUi
         }
 
         /// <summary>
-        /// Reads the indicator's serial port settings into iQubeCommunications. It does not call
-        /// ReadAndUpdateSettings.
+        /// Reads the indicator's serial port settings into iQubeCommunications. ReadAndUpdateSettings
+        /// calls it with the other groups.
         /// </summary>
         private void ReadAndUpdateCommunications(Dictionary<string, string> config)
         {
@@ -1508,6 +1508,8 @@ namespace EVTADOR.VIRTUi
 
             try
             {
+                OnUploadProgress(new UploadProgressEventArgs("Processing Communications", 0));
+                ReadAndUpdateCommunications(config);
                 OnUploadProgress(new UploadProgressEventArgs("Processing Master Slave Communications", 0));
                 ReadAndUpdateMasterSlaveCommunications(config);
                 OnUploadProgress(new UploadProgressEventArgs("Processing General Settings", 0));

@@ -74,7 +74,7 @@ namespace VirtuiConfiguration.Tests
 		public void GetFromiQube_ReadsTheBoxDumpsIntoTheSettings()
 		{
 			var settings = m_virtui.Resolve<ISettingsManager>();
-			var link = Link("SC2.GRADS=2500 LC3.CAPACITY=750 SC1.PRI.UNITS=LB");
+			var link = Link("SC2.GRADS=2500 LC3.CAPACITY=750 SC1.PRI.UNITS=LB COM1.BAUD=19200");
 			var getter = new ConfigurationGetter(link, settings, m_virtui.Resolve<ICommunicationsSettings>());
 			var progress = new List<string>();
 			getter.UploadProgress += (s, e) => progress.Add(e.Message);
@@ -84,6 +84,7 @@ namespace VirtuiConfiguration.Tests
 			Assert.Equal(2500, settings.ScaleSettings[1].Grads);
 			Assert.Equal(750, settings.LoadCellSettingsList[2].Capacity);
 			Assert.Equal(UnitsTypes.LB, settings.ScaleSettings[0].PrimaryUnits);
+			Assert.Equal(19200, settings.iQubeCommunications.BaudRate);
 			Assert.Contains("Processing Scales", progress);
 		}
 	}
