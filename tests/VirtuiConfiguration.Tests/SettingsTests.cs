@@ -60,10 +60,14 @@ namespace VirtuiConfiguration.Tests
 			Edit(settings, 777, 9000, 3.25f);
 			string exportFile = Path.Combine(m_virtui.Dir, "Export.xml");
 			Assert.True(settings.Export(new XmlSettings("Virtui", exportFile)));
+			settings.ScaleSettings[0].CalibrationMultiplier = 2f;
+			settings.ScaleSettings[0].SectionType = SectionTypes.Circular;
 
 			settings.LoadDefaults();
 			Assert.True(settings.IsDirty);
 			AssertValues(settings, 6000, 75000, 0f);
+			Assert.Equal(1f, settings.ScaleSettings[0].CalibrationMultiplier);
+			Assert.Equal(SectionTypes.Paired, settings.ScaleSettings[0].SectionType);
 
 			Assert.True(settings.Import(new XmlSettings("Virtui", exportFile)));
 			AssertValues(settings, 777, 9000, 3.25f);

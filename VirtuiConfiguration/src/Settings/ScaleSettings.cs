@@ -679,6 +679,9 @@ namespace EVTADOR.VIRTUi.Settings
                     m_packetFormat = ScaleSettings.IQUBE_PACKET_FORMAT;
                     m_regulatoryAgency[CURRENT_VALUE] = ScaleSettings.REGULATORY_MODE;
                     m_calType[CURRENT_VALUE] = ScaleSettings.CALIBRATION_TYPE;
+                    m_calMultiplier[CURRENT_VALUE] = 1f;
+                    m_sectionType[CURRENT_VALUE] = ScaleSettings.SECTION_TYPE;
+                    m_simulatedCell = ScaleSettings.SIMULATED_CELL;
                     m_enableStreaming = ScaleSettings.ENABLE_STREAMING;
                     m_linearCounts1[CURRENT_VALUE] = 0;
                     m_linearCounts2[CURRENT_VALUE] = 0;
