@@ -211,6 +211,21 @@ namespace VirtuiConfiguration.UI.Tests
         }
 
         [Fact]
+        public void TemporaryZeroWizard_CancelAfterTheZeroWithNoOffsetRead_LeavesTheOffsetAsTheZeroSetIt()
+        {
+            var form = m_rig.Show(new TemporaryZeroCalibrationWizard(m_rig.CalibrationSettings, m_rig.Security, m_rig.Link, 1));
+            Rig.Field<TextBox>(form, "testWeightAmount").Text = "100";
+            Next(form, 1);
+            Rig.Click(Rig.Field<Button>(form, "calibrateZeroButton"));
+            string zeroed = m_rig.Ask("SC1.T.CZ");
+
+            Rig.AnswerMessageBox("Confirm Cancel", DialogResult.Yes);
+            Press(form, "cancelButton");
+            Assert.True(form.IsDisposed, "Cancel answered Yes left the wizard open");
+            Assert.Equal(zeroed, m_rig.Ask("SC1.T.CZ"));
+        }
+
+        [Fact]
         public void SingleCellWizard_CancelAfterTheZeroAsksAndPutsTheOldCalibrationBack()
         {
             m_rig.Ask("SC1.WVAL=100");

@@ -45,10 +45,10 @@ namespace EVTADOR.VIRTUi.UI.Calibration
         //log 4 net
         static readonly log4net.ILog m_logger = log4net.LogManager.GetLogger( System.Reflection.MethodBase.GetCurrentMethod().DeclaringType );
         /// <summary>
-        /// Starts at 1 and changes only when the CZ reply read on leaving the weight page parses.
-        /// Cancel sends whatever value this holds.
+        /// Starts as NaN and changes only when the CZ reply read on leaving the weight page parses.
+        /// Cancel sends this value back only once one was read.
         /// </summary>
-        double m_previousOffset = 1;
+        double m_previousOffset = double.NaN;
 
         /// <summary>
         /// scaleToCalibrate is one-based, as used in the "SC" command prefix.
@@ -455,7 +455,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
         /// <summary>
         /// Writes back the offset saved on leaving the weight page. This happens only while
         /// m_isCalibrating is set, which is from the first Calibrate Zero click until the span page
-        /// is left.
+        /// is left, and only when an offset was read.
         /// </summary>
         private void wizardWorksControl1_CancelButtonClick( object sender, WizardWorks.WizardButtonClickEventArgs e )
         {
@@ -466,7 +466,7 @@ namespace EVTADOR.VIRTUi.UI.Calibration
                 //
                 // restore the scale to the previous setting
                 //
-                if ( m_isCalibrating )
+                if ( m_isCalibrating && !double.IsNaN( m_previousOffset ) )
                 {
                     // Formatted with the invariant culture so the decimal separator is always '.',
                     // the same form the CZ reply was parsed in.
