@@ -74,13 +74,21 @@ namespace AuditTrailServer
 								myObject = m_requestQueue.Dequeue();
 							}
 
-							if (myObject is AddTextEntryRequest)
+							//A failed write loses that entry only; the thread goes on with the rest of the queue.
+							try
 							{
-								AuditTrailReaderWriter.WriteAuditLine(AuditTrailEntryFormatter.Format(myObject as AddTextEntryRequest));
+								if (myObject is AddTextEntryRequest)
+								{
+									AuditTrailReaderWriter.WriteAuditLine(AuditTrailEntryFormatter.Format(myObject as AddTextEntryRequest));
+								}
+								else if (myObject is AddValueChangedEntryRequest)
+								{
+									AuditTrailReaderWriter.WriteAuditLine(AuditTrailEntryFormatter.Format(myObject as AddValueChangedEntryRequest));
+								}
 							}
-							else if (myObject is AddValueChangedEntryRequest)
+							catch (Exception ex)
 							{
-								AuditTrailReaderWriter.WriteAuditLine(AuditTrailEntryFormatter.Format(myObject as AddValueChangedEntryRequest));
+								m_logger.Error(ex);
 							}
 						}
 					}
